@@ -36,8 +36,8 @@ namespace Soccer
 
             // The hand is ten times heavier than the swung ball and damped, so the rope pulls the
             // ball much more than the ball pulls the hand.
-            var handNode = new Ball2D(player.Position, mass: 10, damping: .1f);
-            var ballNode = new Ball2D(new Vector2(Resolution.VirtualWidth/2 + 10, Resolution.VirtualHeight/2), mass: 1, damping: 1);
+            var handNode = new Ball2D(player.Position, mass: 10, velocityFactor: .1f);
+            var ballNode = new Ball2D(new Vector2(Resolution.VirtualWidth/2 + 10, Resolution.VirtualHeight/2), mass: 1, velocityFactor: 1);
 
             nodes.Add(handNode);
             nodes.Add(ballNode);

@@ -1,4 +1,5 @@
 using Microsoft.Xna.Framework;
+using Microsoft.Xna.Framework.Graphics;
 using SpringLab2;
 using System;
 
@@ -131,5 +132,19 @@ namespace Soccer
       }
     }
     #endregion
+
+    /// <summary>
+    /// The optional-argument SpriteBatch.Draw of older MonoGame, forwarded to 3.8's overloads: a
+    /// destination rectangle wins over a position, and scale applies only with a position.
+    /// </summary>
+    public static void Draw(this SpriteBatch spriteBatch, Texture2D texture, Vector2? position = null, Rectangle? destinationRectangle = null,
+      Rectangle? sourceRectangle = null, Vector2? origin = null, float rotation = 0f, Vector2? scale = null, Color? color = null,
+      SpriteEffects effects = SpriteEffects.None, float layerDepth = 0f)
+    {
+      if (destinationRectangle.HasValue)
+        spriteBatch.Draw(texture, destinationRectangle.Value, sourceRectangle, color ?? Color.White, rotation, origin ?? Vector2.Zero, effects, layerDepth);
+      else
+        spriteBatch.Draw(texture, position ?? Vector2.Zero, sourceRectangle, color ?? Color.White, rotation, origin ?? Vector2.Zero, scale ?? Vector2.One, effects, layerDepth);
+    }
   }
 }

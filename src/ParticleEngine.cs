@@ -132,6 +132,34 @@ namespace Soccer
         }
 
         /// <summary>
+        /// Construct a particle engine from emitter settings in seconds and pixels per second,
+        /// turned into this engine's 60-per-second frames. The engine starts inactive: Activate
+        /// makes Update spray every emissionRate seconds, and GenerateParticles bursts at any time.
+        /// </summary>
+        /// <param name="lifetime">Particle lifetime in seconds</param>
+        /// <param name="maxParticles"># of particles per spray</param>
+        /// <param name="emissionRate">Seconds between sprays while active</param>
+        /// <param name="speed">Speed in pixels per second; speedOscillitd is added on top</param>
+        /// <param name="linearDampening">Particles slow down as their life ends</param>
+        /// <param name="colorLifetime">Particles fade away as their life ends</param>
+        /// <param name="scaleDecayRate">Scale lost per frame</param>
+        /// <param name="spawnArcWidth">Width of the area around the emitter that particles spawn in</param>
+        public ParticleEngine(Vector2 emitterPosition, bool genOnlyWhenActive, float lifetime, int maxParticles,
+                              float minRotation, float maxRotation, float spread, float emissionRate, float speed,
+                              float speedOscillitd, Color colour, float? rotationsPerSecond = null,
+                              float? rotationsPerSecondOscillated = null, bool elasticDampening = false,
+                              bool linearDampening = false, bool lifetimeBinding = false, float? scaleLifetime = null,
+                              float? sizeLifetime = null, bool colorLifetime = false, float scaleDecayRate = 0,
+                              float spawnArcWidth = 0, float sizeFactor = 0)
+            : this(null, emitterPosition, iterationTime: emissionRate * 60f, particlesPerIter: maxParticles,
+                   velocityFactor: (speed + speedOscillitd) / 60f, spinFactor: (rotationsPerSecond ?? 0) / 60f,
+                   TTLMin: lifetime * 60f, TTLRange: 0, color: colour, fadingEffect: colorLifetime,
+                   slowingEffect: linearDampening, scalingEffect: scaleDecayRate != 0, scalingEffectFactor: -scaleDecayRate,
+                   verticalSpawnVariance: spawnArcWidth, horizontalSpawnVariance: spawnArcWidth)
+        {
+        }
+
+        /// <summary>
         /// Construct a new particle engine
         /// </summary>
         /// <param name="texture">Particle Texture</param>

@@ -1,6 +1,5 @@
 using System;
 using Microsoft.Xna.Framework;
-using Soccer.GameScreens;
 
 namespace Soccer.Helpers
 {

@@ -34,7 +34,7 @@ namespace Soccer.Helpers
 		/// Rotates pos about center by -angle radians, so a positive angle turns clockwise in math
 		/// axes and counterclockwise on a Y-down screen.
 		/// </summary>
-		public static Vector2 RotateVector(Vector2 pos, Vector2 center, float angle) {
+		public static Vector2 RotateVector(this Vector2 pos, Vector2 center, float angle) {
 			return new Vector2((float)((Math.Cos((double)(-angle)) * (pos.X - center.X)) - (Math.Sin((double)(-angle)) * (pos.Y - center.Y)) + center.X), (float)((Math.Sin((double)(-angle)) * (pos.X - center.X)) + (Math.Cos((double)(-angle)) * (pos.Y - center.Y)) + center.Y));
 		}
 
