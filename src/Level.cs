@@ -219,6 +219,7 @@ namespace Soccer
             _ih.onAction1 += new InputHandler.InputEvent(_ih_onAction1);
             _ih.onAction2 += new InputHandler.InputEvent(_ih_onAction2);
             _ih.onToggleSlowmo += new InputHandler.InputEvent(_ih_onToggleSlowmo);
+            _ih.onDebug += new InputHandler.InputEvent(_ih_onDebug);
 
             _ih.onLeftThumbStick += new InputHandler.ThumbStickEvent(_ih_onLeftThumbStick);
             _ih.onRightThumbStick += _ih_onRightThumbStick;
@@ -301,6 +302,11 @@ namespace Soccer
 
         void _ih_onAction1(PlayerIndex index)
         {
+        }
+
+        void _ih_onDebug(PlayerIndex index)
+        {
+            _debug = !_debug;
         }
 
         void _ih_onToggleSlowmo(PlayerIndex index)

@@ -1,6 +1,8 @@
 using Microsoft.Xna.Framework;
 using NLog;
 using System;
+using System.IO;
+using System.Xml.Serialization;
 
 namespace Soccer.GameManagement
 {
@@ -21,6 +23,12 @@ namespace Soccer.GameManagement
 
         // filename to use
         private string _filename = "savegame.sav";
+
+        // The file lives in the user's data folder: ~/.local/share/Soccer on Linux
+        private string FilePath
+        {
+            get { return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Soccer", _filename); }
+        }
 
         public GameSaver()
         {
@@ -46,27 +54,48 @@ namespace Soccer.GameManagement
             UpdateSaving();
         }
 
+        /// <summary>
+        /// Carries a pending save through: the user's data folder is the storage container.
+        /// </summary>
         private void UpdateSaving()
         {
+            if (_savingState == SavingState.ReadyToOpenStorageContainer)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+                _savingState = SavingState.ReadyToSave;
+            }
+            if (_savingState == SavingState.ReadyToSave)
+            {
+                Save();
+                _savingState = SavingState.NotSaving;
+            }
         }
 
         private void DeleteExisting()
         {
+            if (File.Exists(FilePath))
+                File.Delete(FilePath);
         }
 
         /// <summary>
-        /// Always returns a freshly constructed GameSave; nothing is read from storage here.
+        /// Reads the saved game back, or returns a fresh GameSave when nothing has been saved.
         /// </summary>
         public GameSave LoadGame()
         {
             GameSave loadedData = new GameSave();
+
+            if (File.Exists(FilePath))
+                using (FileStream stream = File.OpenRead(FilePath))
+                    loadedData = (GameSave)new XmlSerializer(typeof(GameSave)).Deserialize(stream);
 
             return loadedData;
         }
 
         private void Save()
         {
-
+            DeleteExisting();
+            using (FileStream stream = File.Create(FilePath))
+                new XmlSerializer(typeof(GameSave)).Serialize(stream, _data);
         }
     }
 }
