@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Input;
-using Soccer;
 using Soccer.ScreenManagement;
 using Xunit;
 
@@ -17,8 +16,8 @@ namespace Soccer.Tests
 {
     /// <summary>
     /// Runs a real Game2 on its own thread (under Xvfb, with ALSOFT_DRIVERS=null) and plays it
-    /// through real input: keys and the mouse from xdotool, gamepads as SDL virtual pads. State is
-    /// read on the game's thread between frames.
+    /// through real input: keys and mouse buttons from xdotool, the pointer through SDL, gamepads
+    /// as SDL virtual pads. State is read on the game's thread between frames.
     /// </summary>
     public sealed class GameRunner : IDisposable
     {
@@ -33,7 +32,8 @@ namespace Soccer.Tests
         static readonly ConcurrentBag<Game2> Finished = new ConcurrentBag<Game2>();
         readonly IntPtr[] _pads;
         Exception _error;
-        volatile int _frames;
+        int _frames;
+        int _updates;
         volatile bool _exited;
 
         public Game2 Game { get; private set; }
@@ -67,6 +67,9 @@ namespace Soccer.Tests
                 {
                     Game = new Game2();
                     // SDL is up once the GraphicsDeviceManager exists; the pads show after the next event pump.
+                    // SDL outlives a game, so an earlier game's pads go first.
+                    while (SDL_NumJoysticks() > 0)
+                        SDL_JoystickDetachVirtual(0);
                     for (int i = 0; i < pads; i++)
                     {
                         _pads[i] = SDL_JoystickOpen(SDL_JoystickAttachVirtual(1, 6, 15, 0));
@@ -95,7 +98,11 @@ namespace Soccer.Tests
             Frames(5);
         }
 
-        sealed class Driver : GameComponent
+        /// <summary>
+        /// Runs the queued reads between frames and counts the frames drawn: a frame pumps input
+        /// once, however many updates it catches up on.
+        /// </summary>
+        sealed class Driver : DrawableGameComponent
         {
             readonly GameRunner _runner;
             public Driver(GameRunner runner) : base(runner.Game) { _runner = runner; }
@@ -104,30 +111,44 @@ namespace Soccer.Tests
             {
                 while (_runner._actions.TryDequeue(out Action action))
                     action();
-                _runner._frames++;
+                Interlocked.Increment(ref _runner._updates);
+            }
+
+            public override void Draw(GameTime gameTime)
+            {
+                Interlocked.Increment(ref _runner._frames);
             }
         }
 
         /// <summary>
-        /// Waits until the game has run the given number of frames.
+        /// Waits until the game has drawn the given number of frames.
         /// </summary>
         public void Frames(int count)
         {
-            int target = _frames + count;
+            WaitFor(ref _frames, count);
+        }
+
+        /// <summary>
+        /// Waits for the given game time, in updates of a 60th of a second, and one frame more.
+        /// </summary>
+        public void Seconds(double seconds)
+        {
+            WaitFor(ref _updates, (int)(seconds * 60));
+            Frames(1);
+        }
+
+        void WaitFor(ref int counter, int count)
+        {
+            int target = Volatile.Read(ref counter) + count;
             var clock = Stopwatch.StartNew();
-            while (_frames < target && !_exited)
+            while (Volatile.Read(ref counter) < target && !_exited)
             {
                 if (clock.Elapsed > TimeSpan.FromSeconds(60))
-                    throw new TimeoutException("the game stopped running frames");
+                    throw new TimeoutException("the game stopped running");
                 Thread.Sleep(2);
             }
             if (_error != null)
                 throw new Exception("the game failed", _error);
-        }
-
-        public void Seconds(double seconds)
-        {
-            Frames((int)(seconds * 60));
         }
 
         /// <summary>
@@ -171,9 +192,9 @@ namespace Soccer.Tests
         public void Press(string key)
         {
             XDoTool("keydown " + key);
-            Frames(4);
+            Frames(2);
             XDoTool("keyup " + key);
-            Frames(4);
+            Frames(2);
         }
 
         /// <summary>
@@ -211,9 +232,9 @@ namespace Soccer.Tests
         public void PadButton(int pad, int button)
         {
             Do(g => SDL_JoystickSetVirtualButton(_pads[pad], button, 1));
-            Frames(4);
+            Frames(2);
             Do(g => SDL_JoystickSetVirtualButton(_pads[pad], button, 0));
-            Frames(4);
+            Frames(2);
         }
 
         public static T Field<T>(object owner, string name)
@@ -248,6 +269,8 @@ namespace Soccer.Tests
         {
             Press("Return");
             Seconds(0.6);
+            Press("Left");
+            Press("Left");
             for (int i = 0; i < level; i++)
                 Press("Right");
             Press("Return");
@@ -264,6 +287,8 @@ namespace Soccer.Tests
 
         const string Sdl = "libSDL2-2.0.so.0";
         [DllImport(Sdl)] static extern int SDL_JoystickAttachVirtual(int type, int naxes, int nbuttons, int nhats);
+        [DllImport(Sdl)] static extern int SDL_JoystickDetachVirtual(int deviceIndex);
+        [DllImport(Sdl)] static extern int SDL_NumJoysticks();
         [DllImport(Sdl)] static extern IntPtr SDL_JoystickOpen(int deviceIndex);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualAxis(IntPtr joystick, int axis, short value);
         [DllImport(Sdl)] static extern int SDL_JoystickSetVirtualButton(IntPtr joystick, int button, byte value);
