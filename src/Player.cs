@@ -39,14 +39,29 @@ namespace Soccer
         private Leg _rightLeg;
         private Oscillator _wobble = new Oscillator(5, true);
         private ParticleEngine _particles;
-        private Vector2 _velocity;
         private float _heading;
         private float _moveMagnitude;
 
         /// <summary>
         /// Velocity of the player that moved last, zero while no player has moved.
         /// </summary>
-        public static Vector2 Velocity { get { return _mover == null ? Vector2.Zero : _mover._velocity; } }
+        public static Vector2 Velocity { get { return _mover == null ? Vector2.Zero : _mover.WalkVelocity; } }
+
+        /// <summary>
+        /// Unit vector of the way the player faces.
+        /// </summary>
+        private Vector2 Heading
+        {
+            get { return new Vector2((float)Math.Cos(_heading), (float)Math.Sin(_heading)); }
+        }
+
+        /// <summary>
+        /// Pixels per 60 fps frame along the heading.
+        /// </summary>
+        private Vector2 WalkVelocity
+        {
+            get { return Heading * _moveMagnitude * MAX_SPEED; }
+        }
 
         public PlayerIndex PlayerIndex { get; private set; }
         public PlayerColor PlayerColor { get; private set; }
@@ -129,7 +144,6 @@ namespace Soccer
                 _heading = -angle;
                 _mover = this;
             }
-            _velocity = new Vector2((float)Math.Cos(_heading), (float)Math.Sin(_heading)) * magnitude * MAX_SPEED;
         }
 
         /// <summary>
@@ -153,7 +167,7 @@ namespace Soccer
         public void Teleport()
         {
             _particles.GenerateParticles(Position);
-            Position += new Vector2((float)Math.Cos(_heading), (float)Math.Sin(_heading)) * TELEPORT_DISTANCE;
+            Position += Heading * TELEPORT_DISTANCE;
             KeepInside();
         }
 
@@ -172,7 +186,7 @@ namespace Soccer
 
         public void Update(GameTime gameTime)
         {
-            Position += _velocity * Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 60f;
+            Position += WalkVelocity * Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 60f;
             KeepInside();
 
             _wobble.Update(gameTime);
@@ -186,12 +200,12 @@ namespace Soccer
                 _armSide = side;
             }
 
-            foreach (Leg leg in new[] { _leftLeg, _rightLeg })
-            {
-                leg.SetOscillatingMag(_moveMagnitude);
-                leg.SetRotation(_heading);
-                leg.Update(gameTime);
-            }
+            _leftLeg.SetOscillatingMag(_moveMagnitude);
+            _rightLeg.SetOscillatingMag(_moveMagnitude);
+            _leftLeg.SetRotation(_heading);
+            _rightLeg.SetRotation(_heading);
+            _leftLeg.Update(gameTime);
+            _rightLeg.Update(gameTime);
             _arm.Update(gameTime);
             _particles.Update(gameTime);
         }
