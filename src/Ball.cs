@@ -295,7 +295,7 @@ namespace Soccer
                     case RectangleCollision.Corner:
                         {
                             if(displayBall.VelocityMagnitude > 5)
-                                _hitSound2.Play();
+                                Hit2();
                             // At a corner, the normal is the line from the nearest rectangle point
                             // to the ball's centre.
                             var closest = displayBall.CenterPosition.FindClosestPoint(aRProp);
@@ -315,7 +315,7 @@ namespace Soccer
                     case RectangleCollision.XAxis:
                         {
                             if (displayBall.VelocityMagnitude > 5)
-                                _hitSound2.Play();
+                                Hit2();
                             var Xo = aRProp.Center.X;
                             var Yo = aRProp.Center.Y;
 
@@ -378,7 +378,7 @@ namespace Soccer
                     case RectangleCollision.YAxis:
                         {
                             if (displayBall.VelocityMagnitude > 5)
-                                _hitSound2.Play();
+                                Hit2();
                             var Xo = aRProp.Center.X;
                             var Yo = aRProp.Center.Y;
 

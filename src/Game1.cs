@@ -47,6 +47,7 @@ namespace Soccer
         {
             // Set before the first Play call so the song loops instead of stopping at its end.
             MediaPlayer.IsRepeating = true;
+            ih = new InputHandler();
 
             base.Initialize();
         }
@@ -62,6 +63,7 @@ namespace Soccer
 
             _backgroundMusic = Content.Load<Song>("all-assets/music/B-Roll (sk2a)");
 
+            _player = new Player(new Level(this, spriteBatch), PlayerIndex.One, PlayerColor.Orange, Vector2.Zero);
             _player.LoadContent(Content);
         
 
@@ -116,7 +118,7 @@ namespace Soccer
 
         private void DrawDebug()
         {
-            PrimitiveLine line = new PrimitiveLine(_graphics.GraphicsDevice, Color.White);
+            PrimitiveLine line = Level.Brush;
             if (Level.Debug)
             {
 
@@ -125,7 +127,7 @@ namespace Soccer
                 line.DrawRectangle(spriteBatch, _player.BoundingBox2, Color.Black, 1, 0);
 
                 DrawShadowedString(_debugFont, "x", new Vector2(_player.Position.X - (int)_debugFont.MeasureString("x").X / 2, _player.Position.Y - (int)_debugFont.MeasureString("x").Y / 2), Color.Yellow);
-                DrawShadowedString(_debugFont, "x", new Vector2(_player.Position.X - _debugFont.MeasureString("x").X / 2.0f, _player.Position.Y - _debugFont.MeasureString("x").X / 2.0f), Color.Cyan);
+                DrawShadowedString(_debugFont, "x", new Vector2(_player.Position.X - _debugFont.MeasureString("x").X / 2.0f, _player.Position.Y - _debugFont.MeasureString("x").Y / 2.0f), Color.Cyan);
 
                 fps.Draw(spriteBatch);
 

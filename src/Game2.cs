@@ -57,6 +57,7 @@ namespace Soccer
 
         GraphicsDeviceManager _graphics;
         SpriteBatch _spriteBatch;
+        Texture2D rect;
         SoundEffect popupSound;
         Song _backgroundMusic;
 
@@ -112,6 +113,8 @@ namespace Soccer
             
             // Create a new SpriteBatch, which can be used to draw textures.
             _spriteBatch = new SpriteBatch(GraphicsDevice);
+            rect = new Texture2D(GraphicsDevice, 1, 1);
+            rect.SetData(new[] { Color.White });
 
             // These are here so that they are loading on top of the original screens
             quitPopup = new PopUpScreen(this, _spriteBatch, 0, DialogPrompts.quitGame, DialogOptions.YesNo, true);
@@ -1115,8 +1118,6 @@ namespace Soccer
             _spriteBatch.Begin(SpriteSortMode.Immediate, BlendState.AlphaBlend, null, null, null, null, Resolution.TransformationMatrix);
 
             // Sets the background for the entire game screen
-            Texture2D rect = new Texture2D(GraphicsDevice, 1, 1);
-            rect.SetData(new[] { Color.White });
             _spriteBatch.Draw(rect, new Rectangle(0, 0, Resolution.VirtualWidth, Resolution.VirtualHeight), new Color(63, 124, 182));
 
             // Go through all the components and draw() them.

@@ -71,7 +71,7 @@ namespace Soccer
          _scale = scale;
          // Oscillation of up to ±wiggleSize is added to the scale; by default ±0.14.
          if (wiggle) _scale = scale + _rand.GetOscillation(wiggleSpeed, wiggleSize);
-         _letterSpacing = 1f;
+         _letterSpacing = letterSpacing;
          float tempX = 0;
 
          if (centered)

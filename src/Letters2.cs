@@ -120,14 +120,19 @@ namespace Soccer
             float tempX = 0;
             // Same remapping as Draw, so measured glyphs match drawn ones.
             string tempStr = str.ToUpper().Replace('?', '^').Replace('/', '&').Replace(':', '[').Replace("*", "").Replace("|", "");
+            char prev = ' ';
             foreach (char c in tempStr)
             {
                 if (c.Equals(' '))
                 {
-                    tempX += _fontTextures.First().Value.Width * s * _letterSpacing;
+                    tempX += _fontTextures.First().Value.Width * s + _fontTextures.First().Value.Width / 2f * s * _letterSpacing;
                 }
                 else
                     tempX += _fontTextures[c].Width * s + _fontTextures.First().Value.Width / 2f * s * _letterSpacing;
+                // A kerned pair narrows its first letter's advance, as in Draw.
+                if (_kerning && _kerningDict.ContainsKey(String.Format("{0}{1}", prev, c)))
+                    tempX -= _fontTextures[prev].Width * (1 - _kerningDict[String.Format("{0}{1}", prev, c)]) * s;
+                prev = c;
             }
             return (int)tempX;
         }
@@ -208,6 +213,7 @@ namespace Soccer
                     else
                     {
                         pos2.X += _fontTextures[str[i]].Width * _kerningDict[String.Format("{0}{1}", str[i], str[i + 1])] * s;
+                        pos2.X += _fontTextures.First().Value.Width * 0.5f * s * _letterSpacing;
                     }
                 }
             }

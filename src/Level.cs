@@ -28,6 +28,7 @@ namespace Soccer
         private Ball _ball;
         private Texture2D _slowMoBarTexture;
         private Texture2D _slowMoShadowTexture;
+        private Texture2D _blank;
         protected Game game;
         protected SpriteBatch spriteBatch;
         Vector2 mousePos;
@@ -270,10 +271,10 @@ namespace Soccer
             if (!scd.FinishedCountDown)
                 return;
 
-            // The index is checked against the player count because a controller event can name an
-            // index that has no player.
-            if (((int)index >= 0) && ((int)index < Players.Count))
-                Players[(int)index].Teleport();
+            // The list holds the players in connection order, so the event's player is found by its
+            // index; a controller event can name an index that has no player.
+            foreach (var player in Players.Where(p => p.PlayerIndex == index))
+                player.Teleport();
         }
 
         void _ih_onRightThumbStick(PlayerIndex index, Vector2 thumbAxis)
@@ -283,8 +284,8 @@ namespace Soccer
             float angle = MathHelperExt.CalculateVectorAngle(thumbAxis);
             float magnitude = MathHelperExt.CalculateVectorMagnitude(thumbAxis);
 
-            if (((int)index >= 0) && ((int)index < Players.Count))
-                Players[(int)index].DelegateArm(magnitude, angle);
+            foreach (var player in Players.Where(p => p.PlayerIndex == index))
+                player.DelegateArm(magnitude, angle);
         }
 
         void _ih_onLeftThumbStick(PlayerIndex index, Vector2 thumbAxis)
@@ -296,8 +297,8 @@ namespace Soccer
 
             float magnitude = MathHelperExt.CalculateVectorMagnitude(thumbAxis);
 
-            if (((int)index >= 0) && ((int)index < Players.Count))
-                Players[(int)index].DelegateMovement(magnitude, angle);
+            foreach (var player in Players.Where(p => p.PlayerIndex == index))
+                player.DelegateMovement(magnitude, angle);
         }
 
         void _ih_onAction1(PlayerIndex index)
@@ -311,8 +312,8 @@ namespace Soccer
 
         void _ih_onToggleSlowmo(PlayerIndex index)
         {
-            if (((int)index >= 0) && ((int)index < Players.Count))
-                Players[(int)index].ToggleSlowmo();
+            foreach (var player in Players.Where(p => p.PlayerIndex == index))
+                player.ToggleSlowmo();
         }
 
         /// <summary>
@@ -323,6 +324,8 @@ namespace Soccer
         {
             _slowMoBarTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_white");
             _slowMoShadowTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_shadow");
+            _blank = new Texture2D(game.GraphicsDevice, 1, 1);
+            _blank.SetData(new[] { Color.White });
 
             _slowmo.LoadContent(game.Content);
             scd.LoadContent(game.Content);
@@ -413,9 +416,7 @@ namespace Soccer
             // Draw order sets layering: background, goals, props, then player parts from particles
             // up to bodies, then the ball, the score bars, and the countdown on top.
             Resolution.BeginDraw();
-            Texture2D blank = new Texture2D(game.GraphicsDevice, 1, 1);
-            blank.SetData(new[] { Color.White });
-            spriteBatch.Draw(blank, new Rectangle(0, 0, Resolution.VirtualWidth, Resolution.VirtualHeight),
+            spriteBatch.Draw(_blank, new Rectangle(0, 0, Resolution.VirtualWidth, Resolution.VirtualHeight),
               new Color(63, 124, 182));
 
               _levelBg.Draw(spriteBatch);
@@ -575,9 +576,6 @@ namespace Soccer
         }
         public void DrawDebug()
         {
-            // A local brush is made each call and shadows the static _brush field for the rest of
-            // this method.
-            PrimitiveLine _brush = new PrimitiveLine(game.GraphicsDevice, Color.White);
             if (Debug)
             {
                 foreach (var player in Players)
@@ -588,7 +586,7 @@ namespace Soccer
 
 
                     DrawShadowedString(spriteBatch, _debugFont, "x", new Vector2(player.Position.X - (int)_debugFont.MeasureString("x").X / 2, player.Position.Y - (int)_debugFont.MeasureString("x").Y / 2), Color.Yellow);
-                    DrawShadowedString(spriteBatch, _debugFont, "x", new Vector2(player.Position.X - _debugFont.MeasureString("x").X / 2f, player.Position.Y - _debugFont.MeasureString("x").X / 2f), Color.White);
+                    DrawShadowedString(spriteBatch, _debugFont, "x", new Vector2(player.Position.X - _debugFont.MeasureString("x").X / 2f, player.Position.Y - _debugFont.MeasureString("x").Y / 2f), Color.White);
 
 
                     int i = 0;

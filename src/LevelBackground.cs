@@ -272,9 +272,9 @@ namespace Soccer
                     }
                 }
 
-                // Covers the columns left and right of the field, beside its rows. When widthCount
-                // is not below fillWidth, this loop draws nothing.
-                for (int x = widthCount; x < fillWidth; x++)
+                // Covers the columns left and right of the field, beside its rows, out to fillWidth
+                // as the rows above do. When widthCount is above fillWidth, this loop draws nothing.
+                for (int x = widthCount; x <= fillWidth; x++)
                 {
                     for (int y = 0; y < heightCount; y++)
                     {
@@ -353,7 +353,7 @@ namespace Soccer
 
                 // Same ranges and prop as the side-column loop above, so this pass also draws the
                 // same tiles again.
-                for (int x = widthCount; x < fillWidth; x++)
+                for (int x = widthCount; x <= fillWidth; x++)
                 {
                     for (int y = 0; y < heightCount; y++)
                     {
@@ -525,7 +525,7 @@ namespace Soccer
                         }
                     }
                 }
-                for (int x = widthCount; x < fillWidth; x++)
+                for (int x = widthCount; x <= fillWidth; x++)
                 {
                     for (int y = 0; y < heightCount; y++)
                     {

@@ -71,7 +71,7 @@ namespace Soccer
       if (_fadingEffect)
         _currColor = _color * (TTL / InitialTTL);
       if (_velocity.X != 0 && _applyAngleOfTravel)
-        _textureAngle = (float)Math.Atan(_velocity.Y / _velocity.X) + 114.5916f;
+        _textureAngle = (float)Math.Atan(_velocity.Y / _velocity.X);
       else
         _textureAngle = MathHelper.ToRadians(0);
     }

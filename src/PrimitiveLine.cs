@@ -13,8 +13,7 @@ namespace Soccer
     {
         #region Fields
         /// <summary>
-        /// One pixel filled with the constructor colour. Draw calls that take their own colour tint
-        /// it, so their result depends on that fill.
+        /// One white pixel, so each draw's tint is the colour drawn.
         /// </summary>
         private Texture2D pixel;
         /// <summary>
@@ -38,7 +37,7 @@ namespace Soccer
         public PrimitiveLine(GraphicsDevice graphicsDevice, Color color)
         {
             pixel = new Texture2D(graphicsDevice, 1, 1);
-            pixel.SetData(new[] { color });
+            pixel.SetData(new[] { Color.White });
 
             Colour = color;
             Position = new Vector2(0, 0);
@@ -165,7 +164,7 @@ namespace Soccer
                     color,
                     angle,
                     Vector2.Zero,
-                    new Vector2(distance, 1f),
+                    new Vector2(distance, width),
                     SpriteEffects.None,
                     depth);
             }
@@ -204,7 +203,7 @@ namespace Soccer
                     color,
                     angle,
                     Vector2.Zero,
-                    new Vector2(distance, 1f),
+                    new Vector2(distance, width),
                     SpriteEffects.None,
                     depth);
             }

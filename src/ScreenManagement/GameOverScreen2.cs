@@ -21,8 +21,8 @@ namespace Soccer.ScreenManagement
         private Texture2D _bg;
         private string _message;
 
-        private float MAX_TRANSITION_OFFSET = 1f;
-        private float MAX_TRANSITION_OFFSET2 = 1f;
+        private float MAX_TRANSITION_OFFSET = 50f;
+        private float MAX_TRANSITION_OFFSET2 = 150f;
         private float transitionOffset;
         private float transitionOffset2;
         private bool _backDrop;

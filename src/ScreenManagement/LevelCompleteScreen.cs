@@ -65,7 +65,7 @@ namespace Soccer.ScreenManagement
         /// </summary>
         List<float> transitionTimes = new List<float>();
 
-        int coins = 0;
+        float coins = 0;
 
         float transitionOffset;
         float transitionOffset2;
@@ -199,10 +199,8 @@ namespace Soccer.ScreenManagement
                 {
                     if (coins < _localData.CoinsCollected)
                     {
-                        // The truncation to int means frame factors below 1, as on frame rates
-                        // above 60, leave coins unchanged. The count may also overshoot
-                        // CoinsCollected by the fractional step.
-                        coins = (int)(coins + 1 * offset);
+                        // One coin per 60 fps frame at any frame rate, stopping at CoinsCollected.
+                        coins = Math.Min(coins + 1 * offset, _localData.CoinsCollected);
                     }
                 }
             }
@@ -320,7 +318,7 @@ namespace Soccer.ScreenManagement
 
                 // The coin total counts up from CoinsTotal to CoinsTotal plus CoinsCollected as
                 // coins rises in Update.
-                string scoreText = string.Format("{0}", _localData.CoinsTotal + coins);
+                string scoreText = string.Format("{0}", _localData.CoinsTotal + (int)coins);
 
                 _letters2.Draw(spriteBatch, position, scoreText, false, false, null, 1.4f);
 

@@ -104,7 +104,7 @@ namespace Soccer.ScreenManagement
             SelectedLevel = (gameSave.LevelSelected < gameSave.HighScores.Length) ? ((gameSave.LevelSelected < 0) ? 0 : gameSave.LevelSelected) : (gameSave.HighScores.Length - 1);
             Randomizer.Update(gameTime);
             highscore = (gameSave.LevelSelected < gameSave.HighScores.Length) ? ((gameSave.LevelSelected < 0) ? 0 : gameSave.HighScores[gameSave.LevelSelected]) : 1;
-            menuComponent._menuItems[0] = String.Format("Begin| |", SelectedLevel, highscore);
+            menuComponent._menuItems[0] = String.Format("Begin|Highscore:{1}|", SelectedLevel, highscore);
             
             _backgroundGalaxy.Update(gameTime);
             _backgroundDebris.Update(gameTime);

@@ -74,6 +74,8 @@ namespace Soccer.ScreenManagement
             _game = game;
             _spriteBatch = spriteBatch;
             _menuItems = menuItems;
+            // The menu opens on its last entry, the back option.
+            selectedIndex = _menuItems.Length - 1;
             _menuTitleText = menuTitle;
             _verticalOffset = verticalOffset;
 
@@ -136,8 +138,6 @@ namespace Soccer.ScreenManagement
                 if (selectedIndex < 0)
                     selectedIndex = _menuItems.Length - 1;
             }
-
-            selectedIndex = _menuItems.Length - 1;
 
 
             _letters2.Update(gameTime);
@@ -304,7 +304,7 @@ namespace Soccer.ScreenManagement
                     _create.Y += heightPad + 10;
                     // Drawn one pixel left and one pixel down in white before the main text, so it
                     // acts as a shadow.
-                    _letters2.Draw(_spriteBatch, new Vector2(_create.X - 1, _create.Y + 1), _menuItems[i], false, false, Color.White);
+                    _letters2.Draw(_spriteBatch, new Vector2(_create.X - 1, _create.Y + 1), passed, false, false, Color.White);
                     _letters2.Draw(_spriteBatch, _create, passed);
 
                     // is item selected?

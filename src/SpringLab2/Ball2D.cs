@@ -109,8 +109,8 @@ namespace SpringLab2
             Velocity += Acceleration * Soccer.Slowmo.SlowMoFactor;
 
             //Подстраиваемся под 60fps, если выше – трение больше, если ниже – трение меньше
-            if (Velocity.X != 0 && Velocity.Y != 0)
-                Velocity -= Vector2.Normalize(Velocity) * Soccer.Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 10f;
+            if (Velocity.X != 0 || Velocity.Y != 0)
+                Velocity = Vector2.Normalize(Velocity) * Math.Max(0f, Velocity.Length() - Soccer.Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 10f);
             else
                 Velocity *= 0.97f;
 

@@ -6,7 +6,8 @@ using Xunit;
 namespace Soccer.Tests
 {
     /// <summary>
-    /// The match ball's collision shape against rotated props, and the string a player swings.
+    /// The match ball's collision shape against rotated props, the string a player swings, and how
+    /// balls and particles move.
     /// </summary>
     public class CollisionTests
     {
@@ -55,6 +56,25 @@ namespace Soccer.Tests
             Assert.False(circle.Intersect(new Circle(new Vector2(30, 0), 6)));
         }
 
+        static readonly GameTime Frame = new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(1 / 60.0));
+
+        [Fact]
+        public void Friction_StopsASlowBall_WithoutTurningItBack()
+        {
+            new Slowmo();
+            var ball = new Ball2D(Vector2.Zero, 1) { Velocity = new Vector2(0.05f, 0.05f) };
+            ball.UpdateVelocity(Frame);
+            Assert.Equal(Vector2.Zero, ball.Velocity);
+        }
+
+        [Fact]
+        public void AParticle_PointsAlongItsPath()
+        {
+            var particle = new Particle(null, Vector2.Zero, new Vector2(1, 1), 0, 1, 10, Color.White, false, false, false);
+            particle.Update(Frame);
+            Assert.Equal(MathHelper.PiOver4, GameRunner.Field<float>(particle, "_textureAngle"), 3);
+        }
+
         static Ball2D[] Swing(Vector2 ball)
         {
             new Slowmo();
@@ -66,15 +86,14 @@ namespace Soccer.Tests
         {
             Ball2D[] nodes = Swing(new Vector2(200, 100));
             var rope = new Rope2D(nodes[0], nodes[1], 10, -6);
-            var frame = new GameTime(System.TimeSpan.Zero, System.TimeSpan.FromSeconds(1 / 60.0));
 
             rope.Update();
             Assert.True(nodes[1].Acceleration.X < 0);
             Assert.Equal(nodes[1].Acceleration.Length(), nodes[0].Acceleration.Length() * 10, 3);
 
-            nodes[1].Update(frame);
+            nodes[1].Update(Frame);
             rope.Update();
-            nodes[1].Update(frame);
+            nodes[1].Update(Frame);
             Assert.InRange(nodes[1].CenterPosition.X, 100, 170);
         }
 

@@ -1,3 +1,4 @@
+using System;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Audio;
 using Microsoft.Xna.Framework.Media;
@@ -25,6 +26,21 @@ namespace Soccer.Tests
                 Assert.True(game.IsActive("startScreen"));
                 string[] items = game.Read(g => GameRunner.Field<MenuComponent>(GameRunner.Screen(g, "startScreen"), "menuComponent")._menuItems);
                 Assert.Equal(new[] { "Play", "Options", "Credits", "Exit" }, items);
+
+                // The menu's panel is sized by measuring its items: a space measures what Draw
+                // advances for it, a glyph's width and spacing.
+                Letters2 letters = game.Read(g => GameRunner.Field<Letters2>(GameRunner.Field<MenuComponent>(GameRunner.Screen(g, "startScreen"), "menuComponent"), "_letters2"));
+                Assert.Equal(letters.GetWidth("AAA"), letters.GetWidth("A A"));
+            }
+        }
+
+        [Fact]
+        public void Game1_LoadsItsPlayerAndRuns()
+        {
+            using (var game = new GameRunner(create: () => new Game1()))
+            {
+                game.Frames(30);
+                Assert.False(game.Exited);
             }
         }
 
@@ -99,6 +115,11 @@ namespace Soccer.Tests
                 game.Press("Return");
                 game.Seconds(0.6);
                 Assert.True(game.IsActive("creditsScreen"));
+                // The menu starts on Back, and Up moves off it.
+                Func<Game2, int> selected = g => GameRunner.Field<MenuComponent4>(GameRunner.Screen(g, "creditsScreen"), "menuComponent").SelectedIndex;
+                Assert.Equal(4, game.Read(selected));
+                game.Press("Up");
+                Assert.Equal(3, game.Read(selected));
                 game.Press("Return");
                 game.Seconds(0.6);
                 Assert.True(game.IsActive("startScreen"));

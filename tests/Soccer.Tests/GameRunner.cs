@@ -22,6 +22,7 @@ namespace Soccer.Tests
     public sealed class GameRunner : IDisposable
     {
         readonly ConcurrentQueue<Action> _actions = new ConcurrentQueue<Action>();
+        readonly ConcurrentQueue<Action> _drawActions = new ConcurrentQueue<Action>();
         readonly ManualResetEventSlim _ended = new ManualResetEventSlim();
 
         /// <summary>
@@ -29,14 +30,15 @@ namespace Soccer.Tests
         /// one thread, one after another.
         /// </summary>
         static readonly BlockingCollection<Action> GameThread = new BlockingCollection<Action>();
-        static readonly ConcurrentBag<Game2> Finished = new ConcurrentBag<Game2>();
+        static readonly ConcurrentBag<Game> Finished = new ConcurrentBag<Game>();
         readonly IntPtr[] _pads;
         Exception _error;
         int _frames;
         int _updates;
         volatile bool _exited;
 
-        public Game2 Game { get; private set; }
+        Game _game;
+        public Game2 Game { get { return _game as Game2; } }
         public bool Exited { get { return _exited; } }
 
         static GameRunner()
@@ -55,7 +57,10 @@ namespace Soccer.Tests
             });
         }
 
-        public GameRunner(int pads = 0)
+        /// <summary>
+        /// Runs a Game2, or the game that create makes.
+        /// </summary>
+        public GameRunner(int pads = 0, Func<Game> create = null)
         {
             _pads = new IntPtr[pads];
             // Each game saves into a fresh folder of its own, not the user's.
@@ -65,7 +70,7 @@ namespace Soccer.Tests
             {
                 try
                 {
-                    Game = new Game2();
+                    _game = create != null ? create() : new Game2();
                     // SDL is up once the GraphicsDeviceManager exists; the pads show after the next event pump.
                     // SDL outlives a game, so an earlier game's pads go first.
                     while (SDL_NumJoysticks() > 0)
@@ -76,12 +81,12 @@ namespace Soccer.Tests
                         SDL_JoystickSetVirtualAxis(_pads[i], 4, short.MinValue);
                         SDL_JoystickSetVirtualAxis(_pads[i], 5, short.MinValue);
                     }
-                    Game.Components.Add(new Driver(this));
+                    _game.Components.Add(new Driver(this));
                     started.Set();
                     // Neither disposed (Mesa then crashes on the next game's GL context) nor let go
                     // (finalizing its audio crashes the next game's music).
-                    Game.Run();
-                    Finished.Add(Game);
+                    _game.Run();
+                    Finished.Add(_game);
                 }
                 catch (Exception e)
                 {
@@ -105,7 +110,7 @@ namespace Soccer.Tests
         sealed class Driver : DrawableGameComponent
         {
             readonly GameRunner _runner;
-            public Driver(GameRunner runner) : base(runner.Game) { _runner = runner; }
+            public Driver(GameRunner runner) : base(runner._game) { _runner = runner; }
 
             public override void Update(GameTime gameTime)
             {
@@ -114,8 +119,14 @@ namespace Soccer.Tests
                 Interlocked.Increment(ref _runner._updates);
             }
 
+            /// <summary>
+            /// The game draws its components last to first, so this one, added first, sees the
+            /// whole frame.
+            /// </summary>
             public override void Draw(GameTime gameTime)
             {
+                while (_runner._drawActions.TryDequeue(out Action action))
+                    action();
                 Interlocked.Increment(ref _runner._frames);
             }
         }
@@ -154,12 +165,12 @@ namespace Soccer.Tests
         /// <summary>
         /// Runs the function on the game's thread between two frames and returns its result.
         /// </summary>
-        public T Read<T>(Func<Game2, T> read)
+        public T Read<T>(Func<Game2, T> read, bool whileDrawing = false)
         {
             T result = default(T);
             var done = new ManualResetEventSlim();
             Exception error = null;
-            _actions.Enqueue(() =>
+            (whileDrawing ? _drawActions : _actions).Enqueue(() =>
             {
                 try { result = read(Game); }
                 catch (Exception e) { error = e; }
@@ -207,6 +218,15 @@ namespace Soccer.Tests
             Frames(3);
         }
 
+        /// <summary>
+        /// Unplugs a pad, by its number while no earlier pad has been unplugged.
+        /// </summary>
+        public void Unplug(int pad)
+        {
+            Do(g => SDL_JoystickDetachVirtual(pad));
+            Frames(2);
+        }
+
         public void MouseButton(int button, bool down)
         {
             XDoTool((down ? "mousedown " : "mouseup ") + button);
@@ -235,6 +255,16 @@ namespace Soccer.Tests
             Frames(2);
             Do(g => SDL_JoystickSetVirtualButton(_pads[pad], button, 0));
             Frames(2);
+        }
+
+        /// <summary>
+        /// The colour of a pixel of the frame being drawn, in the 1440x900 virtual screen.
+        /// </summary>
+        public Color Pixel(int x, int y)
+        {
+            var pixel = new Color[1];
+            Read(g => { g.GraphicsDevice.GetBackBufferData(new Rectangle(x, y, 1, 1), pixel, 0, 1); return 0; }, true);
+            return pixel[0];
         }
 
         public static T Field<T>(object owner, string name)
@@ -280,7 +310,7 @@ namespace Soccer.Tests
         public void Dispose()
         {
             if (!_exited)
-                Do(g => g.Exit());
+                _actions.Enqueue(() => _game.Exit());
             if (!_ended.Wait(TimeSpan.FromSeconds(30)))
                 throw new TimeoutException("the game did not end");
         }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Microsoft.Xna.Framework;
 using Xunit;
 
@@ -111,12 +112,33 @@ namespace Soccer.Tests
                     Assert.True(game.IsActive("gameplayScreen"));
                     Assert.Equal(level, game.Read(g => GameRunner.Level(g).LevelNumber));
                     Assert.Equal(2, game.Read(g => GameRunner.Level(g).Players.Count));
+                    // Beside the field's rows, the sand columns reach as far out as the sand band.
+                    if (level == 2)
+                        Assert.NotEqual(new Color(63, 124, 182), game.Pixel(1220, 450));
 
                     game.Press("Tab");
                     game.Press("Return");
                     game.Seconds(0.6);
                     Assert.True(game.IsActive("startScreen"));
                 }
+            }
+        }
+
+        [Fact]
+        public void ThePadsOwnPlayerMoves_WithAnEarlierPadUnplugged()
+        {
+            using (var game = new GameRunner(pads: 3))
+            {
+                game.Unplug(1);
+                game.StartMatch(0);
+                game.Seconds(3);
+                Assert.Equal(new[] { PlayerIndex.One, PlayerIndex.Three }, game.Read(g => GameRunner.Level(g).Players.Select(p => p.PlayerIndex).ToArray()));
+
+                float before = game.Read(g => GameRunner.Level(g).Players[1].Position.Y);
+                game.Stick(2, false, 0, 1);
+                game.Seconds(0.5);
+                game.Stick(2, false, 0, 0);
+                Assert.True(game.Read(g => GameRunner.Level(g).Players[1].Position.Y) < before - 50);
             }
         }
 
