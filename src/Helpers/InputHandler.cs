@@ -422,7 +422,7 @@ namespace Soccer.Helpers
                 { InputActions.Action1, Buttons.LeftShoulder },
                 { InputActions.Action2, Buttons.A },
                 { InputActions.MovementJump, Buttons.A },
-                { InputActions.NavigationBack, Buttons.Y }
+                { InputActions.NavigationBack, Buttons.Back }
             };
         }
 
