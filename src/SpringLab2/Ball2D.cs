@@ -111,8 +111,6 @@ namespace SpringLab2
             //Подстраиваемся под 60fps, если выше – трение больше, если ниже – трение меньше
             if (Velocity.X != 0 || Velocity.Y != 0)
                 Velocity = Vector2.Normalize(Velocity) * Math.Max(0f, Velocity.Length() - Soccer.Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 10f);
-            else
-                Velocity *= 0.97f;
 
             Acceleration *= 0f;
         }
