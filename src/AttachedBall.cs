@@ -122,7 +122,7 @@ namespace Soccer
 
 
             //Find game ball
-            var playerBall = _level.Ball.BallNode;
+            var gameBall = _level.Ball.BallNode;
             //get temporary display ball
             var displayBall = BallNode;
 
@@ -134,12 +134,12 @@ namespace Soccer
                 TrailParticles.GenerateParticles(displayBall.CenterPosition, -displayBall.VelocityAngle + 90);
             }
 
-            if (displayBall.BoundingCircle.Intersect(playerBall.BoundingCircle))
+            if (displayBall.BoundingCircle.Intersect(gameBall.BoundingCircle))
             {
                 // If a single step is larger than the match ball's radius, the swung ball moves
                 // back by one frame of motion so the separation starts from the near side. The
                 // step is normalised to 60 frames per second.
-                if(displayBall.VelocityMagnitude > playerBall.BoundingCircle.Radius)
+                if(displayBall.VelocityMagnitude > gameBall.BoundingCircle.Radius)
                 {
                     //step outside
                     displayBall.CenterPosition -= displayBall.Velocity * Slowmo.SlowMoFactor * (float)gameTime.ElapsedGameTime.TotalSeconds * 60; //needs * 60 inside
@@ -155,15 +155,15 @@ namespace Soccer
 
                 // Overlap is removed before the elastic exchange and checked once more afterwards,
                 // because the exchange can leave the two circles touching.
-                displayBall.UncollideWith(playerBall);
-                playerBall.HandleElasticCollisionWith(displayBall);
-                if (displayBall.BoundingCircle.Intersect(playerBall.BoundingCircle))
+                displayBall.UncollideWith(gameBall);
+                gameBall.HandleElasticCollisionWith(displayBall);
+                if (displayBall.BoundingCircle.Intersect(gameBall.BoundingCircle))
                 {
-                    displayBall.UncollideWith(playerBall);
+                    displayBall.UncollideWith(gameBall);
                 }
 
                 // Spin decay is measured against the match ball's speed just after this hit.
-                _level.Ball.AddSpin(playerBall.VelocityMagnitude);
+                _level.Ball.AddSpin(gameBall.VelocityMagnitude);
 
             }
         }

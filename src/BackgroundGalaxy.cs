@@ -65,25 +65,25 @@ namespace Soccer
 
         public void Update(GameTime gameTime)
         {
-            float _SlowMoFactor = 1.0f;
+            float slowMoFactor = 1.0f;
             if (_includeSlowmo)
-                _SlowMoFactor = (Slowmo.SlowMoFactor);
+                slowMoFactor = (Slowmo.SlowMoFactor);
 
             backgroundPos0.Y += 0 ;
             // TotalSeconds * 60 expresses speeds per 60 Hz frame. At 30 fps the factor is 2, so
             // layer 2 still moves 360 pixels per second. Each layer's pull from the player
             // velocity (0.1, 0.15, 0.08) differs to suggest depth.
-            backgroundPos1.Y += (speed1 * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.1f * Player.Velocity.Y * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
-            backgroundPos2.Y += (speed2 * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.15f * Player.Velocity.Y * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
-            backgroundPos3.Y += (speed3 * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.08f * Player.Velocity.Y * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
+            backgroundPos1.Y += (speed1 * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.1f * Player.Velocity.Y * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
+            backgroundPos2.Y += (speed2 * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.15f * Player.Velocity.Y * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
+            backgroundPos3.Y += (speed3 * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60) - 0.08f * Player.Velocity.Y * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60)) * _globalSpeedFactor;
 
             // Horizontal drift follows the player only when slow motion is included.
             float xVel = 0f;
             if (_includeSlowmo)
                 xVel = Player.Velocity.X;
-            backgroundPos1.X -= 0.1f * xVel * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
-            backgroundPos2.X -= 0.15f * xVel * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
-            backgroundPos3.X -= 0.08f * xVel * _SlowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
+            backgroundPos1.X -= 0.1f * xVel * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
+            backgroundPos2.X -= 0.15f * xVel * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
+            backgroundPos3.X -= 0.08f * xVel * slowMoFactor * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
 
             // Snapping back to 0 after one full tile is seamless because the tiles repeat every
             // 255 pixels.

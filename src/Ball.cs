@@ -47,9 +47,9 @@ namespace Soccer
             _level = level;
 
             var displayBallPos = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
-            var radius = 5;
+            var mass = 5;
 
-            BallNode = new Ball2D(displayBallPos, radius, 0.05f);
+            BallNode = new Ball2D(displayBallPos, mass, 0.05f);
             BallNode.Velocity = new Vector2(0f, 0f);
 
             timers = new Dictionary<int, Timer>();

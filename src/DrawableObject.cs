@@ -7,14 +7,14 @@ namespace Soccer
 {
     /// <summary>
     /// Ball sprite that drifts and spins, and respawns at a screen edge once it has moved fully off
-    /// screen. LoadContent must run before Update or Draw, which read _temp.
+    /// screen. LoadContent must run before Update or Draw, which read _texture.
     /// </summary>
     class DrawableObject
     {
         Vector2 _pos;
         Vector2 _velocity;
 
-        Texture2D _temp;
+        Texture2D _texture;
 
         float _rot;
         float _rotSpeed;
@@ -62,18 +62,18 @@ namespace Soccer
             // Respawns just outside the edge the ball moves away from. This is exactly the
             // off-screen threshold, but Update moves by at least 0.2 px inward before checking, so
             // after a nonzero step it is not respawned again.
-            if (_pos.Y >= Resolution.VirtualHeight + _temp.Height || _pos.Y <= 0 - _temp.Height || _pos.X <= 0 - _temp.Width || _pos.X >= Resolution.VirtualWidth + _temp.Width)
+            if (_pos.Y >= Resolution.VirtualHeight + _texture.Height || _pos.Y <= 0 - _texture.Height || _pos.X <= 0 - _texture.Width || _pos.X >= Resolution.VirtualWidth + _texture.Width)
                 if (_rand.Next(0, 2) == 1)
                 {
                     _pos.X = (float)(0 + _rand.NextDouble() * Resolution.VirtualWidth);
-                    if (_velocity.Y >= 0) _pos.Y = 0 - _temp.Height;
-                    else _pos.Y = Resolution.VirtualHeight + _temp.Height;
+                    if (_velocity.Y >= 0) _pos.Y = 0 - _texture.Height;
+                    else _pos.Y = Resolution.VirtualHeight + _texture.Height;
                 }
                 else
                 {
                     _pos.Y = (float)(0 + _rand.NextDouble() * Resolution.VirtualHeight);
-                    if (_velocity.X >= 0) _pos.X = 0 - _temp.Width;
-                    else _pos.X = Resolution.VirtualWidth + _temp.Width;
+                    if (_velocity.X >= 0) _pos.X = 0 - _texture.Width;
+                    else _pos.X = Resolution.VirtualWidth + _texture.Width;
                 }
         }
 
@@ -84,17 +84,17 @@ namespace Soccer
             double type = _rand.NextDouble();
 
             if (type < 0.1)
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/bowling1Small");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/bowling1Small");
             else if (type < 0.3)
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/basketball1Small");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/basketball1Small");
             else if (type < 0.6)
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/soccer4Medium");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/soccer4Medium");
             else if (type < 0.7)
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/soccer3Medium");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/soccer3Medium");
             else if (type < 0.8)
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/soccer2Medium");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/soccer2Medium");
             else
-                _temp = Content.Load<Texture2D>("all-assets/graphics/balls/soccer1Medium");
+                _texture = Content.Load<Texture2D>("all-assets/graphics/balls/soccer1Medium");
         }
 
         public void ResetPosition()
@@ -109,7 +109,7 @@ namespace Soccer
             _pos.X += _velocity.X * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
             _pos.Y += _velocity.Y * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
 
-            if (_pos.Y >= Resolution.VirtualHeight + _temp.Height || _pos.Y <= 0 - _temp.Height || _pos.X <= 0 - _temp.Width || _pos.X >= Resolution.VirtualWidth + _temp.Width)
+            if (_pos.Y >= Resolution.VirtualHeight + _texture.Height || _pos.Y <= 0 - _texture.Height || _pos.X <= 0 - _texture.Width || _pos.X >= Resolution.VirtualWidth + _texture.Width)
             {
                 RandomizeMovementAndPosition();
             }
@@ -125,7 +125,7 @@ namespace Soccer
         public void Draw(SpriteBatch spriteBatch)
         {
             // Centre origin makes the sprite rotate about its middle, so _pos is its centre.
-            spriteBatch.Draw(_temp, _pos, origin: new Vector2(_temp.Width / 2, _temp.Height / 2), rotation: _rot);
+            spriteBatch.Draw(_texture, _pos, origin: new Vector2(_texture.Width / 2, _texture.Height / 2), rotation: _rot);
         }
     }
 }

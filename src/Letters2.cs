@@ -31,7 +31,7 @@ namespace Soccer
         string _fontName;
 
 
-        Color _color2;
+        Color _color;
         bool _kerning;
         float _scale;
         bool _centered;
@@ -62,7 +62,7 @@ namespace Soccer
             _defaultCharacterSet = defaultChars ?? _defaultCharacterSet;
 
             _fontName = fontName;
-            _color2 = color;
+            _color = color;
             _kerning = kerning;
             // _globalScale multiplies every instance's scale.
             _scale = scale * _globalScale;
@@ -154,7 +154,7 @@ namespace Soccer
 
         public void Draw(SpriteBatch spriteBatch, Vector2 pos, string str, bool tipsy = false, bool wiggle = false, Color? colorIn = null, float newScale = 1f)
         {
-            Color color = (colorIn == null) ? _color2 : (Color)colorIn;
+            Color color = (colorIn == null) ? _color : (Color)colorIn;
 
             //to make sure it will not print broken letters
             str = str.ToUpper().Replace('?', '^').Replace('/', '&').Replace(':', '[').Replace("*", "").Replace("|","");

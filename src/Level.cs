@@ -26,8 +26,8 @@ namespace Soccer
         private InputHandler _ih;
         public List<Player> Players;
         private Ball _ball;
-        private Texture2D _slowMoBarTexture;
-        private Texture2D _slowMoShadowTexture;
+        private Texture2D _scoreBarTexture;
+        private Texture2D _scoreBarShadowTexture;
         private Texture2D _blank;
         protected Game game;
         protected SpriteBatch spriteBatch;
@@ -322,8 +322,8 @@ namespace Soccer
         /// </summary>
         public void LoadContent()
         {
-            _slowMoBarTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_white");
-            _slowMoShadowTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_shadow");
+            _scoreBarTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_white");
+            _scoreBarShadowTexture = game.Content.Load<Texture2D>("all-assets/ui/panels/barHorizontal_shadow");
             _blank = new Texture2D(game.GraphicsDevice, 1, 1);
             _blank.SetData(new[] { Color.White });
 
@@ -449,65 +449,65 @@ namespace Soccer
             // The right bar, for Score2, is anchored at its right end and grows to the left.
             Vector2 drawPoint1 = new Vector2(Resolution.VirtualWidth - border - padding, padding);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _slowMoShadowTexture.Height),
-               new Rectangle(0, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle(0, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _slowMoShadowTexture.Height),
-               new Rectangle(border, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
+               new Rectangle(border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _slowMoShadowTexture.Height),
-               new Rectangle(_slowMoShadowTexture.Width - border, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle(_scoreBarShadowTexture.Width - border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
 
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)Score2 - border, (int)drawPoint1.Y, border, _slowMoBarTexture.Height),
-                new Rectangle(0, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X - (int)Score2 - border, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle(0, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)Score2, (int)drawPoint1.Y, (int)Score2, _slowMoBarTexture.Height),
-                new Rectangle(border, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X - (int)Score2, (int)drawPoint1.Y, (int)Score2, _scoreBarTexture.Height),
+                new Rectangle(border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _slowMoBarTexture.Height),
-                new Rectangle(_slowMoBarTexture.Width - border, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle(_scoreBarTexture.Width - border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
 
             // The left bar, for Score1, is anchored at its left edge and grows to the right; its
             // right cap moves with the score.
             drawPoint1 = new Vector2(FULL_SCORE + border + padding, padding);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _slowMoShadowTexture.Height),
-               new Rectangle(0, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle(0, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _slowMoShadowTexture.Height),
-               new Rectangle(border, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
+               new Rectangle(border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
-            spriteBatch.Draw(_slowMoShadowTexture,
-               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _slowMoShadowTexture.Height),
-               new Rectangle(_slowMoShadowTexture.Width - border, 0, border, _slowMoShadowTexture.Height),
+            spriteBatch.Draw(_scoreBarShadowTexture,
+               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle(_scoreBarShadowTexture.Width - border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _slowMoBarTexture.Height),
-                new Rectangle(0, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle(0, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)Score1, _slowMoBarTexture.Height),
-                new Rectangle(border, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)Score1, _scoreBarTexture.Height),
+                new Rectangle(border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
-            spriteBatch.Draw(_slowMoBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE + (int)Score1, (int)drawPoint1.Y, border, _slowMoBarTexture.Height),
-                new Rectangle(_slowMoBarTexture.Width - border, 0, border, _slowMoBarTexture.Height),
+            spriteBatch.Draw(_scoreBarTexture,
+                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE + (int)Score1, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle(_scoreBarTexture.Width - border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
 
             scd.Draw(spriteBatch);

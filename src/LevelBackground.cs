@@ -52,7 +52,7 @@ namespace Soccer
         /// Only the circle and the spot are drawn at their built position. The lines and corners
         /// always get a position at draw time.
         /// </summary>
-        private DrawProp cornerLine1;
+        private DrawProp cornerLine;
 
         public LevelBackground(Level level)
         {
@@ -96,7 +96,7 @@ namespace Soccer
             // The spot sits one pixel left of the centre the circle uses, so the two images line
             // up.
             pointLine = new DrawProp(_level, new Vector2(Resolution.VirtualWidth / 2 - 1, Resolution.VirtualHeight / 2), "props/markingPoint", Color.White);
-            cornerLine1 = new DrawProp(_level, new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2), "props/markingCorner", Color.White);
+            cornerLine = new DrawProp(_level, new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2), "props/markingCorner", Color.White);
 
         }
 
@@ -133,7 +133,7 @@ namespace Soccer
             horizontalLine.LoadContent(Content);
             verticalLine.LoadContent(Content);
             pointLine.LoadContent(Content);
-            cornerLine1.LoadContent(Content);
+            cornerLine.LoadContent(Content);
         }
 
         /// <summary>
@@ -593,21 +593,21 @@ namespace Soccer
             // screen. Without the clamp, a field wider than the screen would push the corners
             // off-screen. Each corner is also moved inward by half its own size, so it sits inside
             // the field edge.
-            float leftCornerX1 = Math.Max(cornerLine1.Width / 2f, Resolution.VirtualWidth / 2 - ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - cornerLine1.Width / 2f));
-            float rightCornerX1 = Math.Min(Resolution.VirtualWidth - cornerLine1.Width / 2f, (Resolution.VirtualWidth / 2) + ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - cornerLine1.Width / 2f));
+            float leftCornerX = Math.Max(cornerLine.Width / 2f, Resolution.VirtualWidth / 2 - ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - cornerLine.Width / 2f));
+            float rightCornerX = Math.Min(Resolution.VirtualWidth - cornerLine.Width / 2f, (Resolution.VirtualWidth / 2) + ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - cornerLine.Width / 2f));
             // Rotations by corner: 90 top-left, 180 top-right, 270 bottom-right, 0 bottom-left.
             // Swapping them makes the arcs face outward.
-            cornerLine1.DrawRot(spriteBatch, new Vector2(leftCornerX1, (Resolution.VirtualHeight / 2) - ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine1.Height / 2f)), 90);
-            cornerLine1.DrawRot(spriteBatch, new Vector2(rightCornerX1, (Resolution.VirtualHeight / 2) - ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine1.Height / 2f)), 180);
-            cornerLine1.DrawRot(spriteBatch, new Vector2(rightCornerX1, (Resolution.VirtualHeight / 2) + ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine1.Height / 2f)), 270);
-            cornerLine1.DrawRot(spriteBatch, new Vector2(leftCornerX1, (Resolution.VirtualHeight / 2) + ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine1.Height / 2f)), 0);
+            cornerLine.DrawRot(spriteBatch, new Vector2(leftCornerX, (Resolution.VirtualHeight / 2) - ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine.Height / 2f)), 90);
+            cornerLine.DrawRot(spriteBatch, new Vector2(rightCornerX, (Resolution.VirtualHeight / 2) - ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine.Height / 2f)), 180);
+            cornerLine.DrawRot(spriteBatch, new Vector2(rightCornerX, (Resolution.VirtualHeight / 2) + ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine.Height / 2f)), 270);
+            cornerLine.DrawRot(spriteBatch, new Vector2(leftCornerX, (Resolution.VirtualHeight / 2) + ((heightCount - 1) * (grassOnField.Height) + grassOnField.Height / 2f - cornerLine.Height / 2f)), 0);
 
             // The side lines use the same screen-edge clamp as the corners, using half the line
             // thickness (horizontalLine.Height). This keeps both side lines visible even when the
             // field is wider than the screen.
-            float side = Math.Max(horizontalLine.Height / 2f, Resolution.VirtualWidth / 2 - ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - horizontalLine.Height / 2f));
+            float left = Math.Max(horizontalLine.Height / 2f, Resolution.VirtualWidth / 2 - ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - horizontalLine.Height / 2f));
             float right = Math.Min(Resolution.VirtualWidth - horizontalLine.Height / 2f, (Resolution.VirtualWidth / 2) + ((widthCount - 1) * (grassOnField.Width) + grassOnField.Width / 2f - horizontalLine.Height / 2f));
-            verticalLine.Draw(spriteBatch, new Vector2(side, Resolution.VirtualHeight / 2),
+            verticalLine.Draw(spriteBatch, new Vector2(left, Resolution.VirtualHeight / 2),
                 //-1 because the lines start at the middle of the first filed
                 heightCount * 2 * grassOnField.Width - grassOnField.Width,
             horizontalLine.Height);

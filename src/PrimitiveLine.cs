@@ -174,17 +174,17 @@ namespace Soccer
             vectors.Clear();
         }
 
-        public void DrawRectangle(SpriteBatch spriteBatch, Rectangle angledRect, Color color, int width = 1, float depth = 0)
+        public void DrawRectangle(SpriteBatch spriteBatch, Rectangle rectangle, Color color, int width = 1, float depth = 0)
         {
             vectors.Clear();
 
-            vectors.Add(new Vector2(angledRect.Left, angledRect.Top));
-            vectors.Add(new Vector2(angledRect.Right, angledRect.Top));
-            vectors.Add(new Vector2(angledRect.Right, angledRect.Bottom));
-            vectors.Add(new Vector2(angledRect.Left, angledRect.Bottom));
+            vectors.Add(new Vector2(rectangle.Left, rectangle.Top));
+            vectors.Add(new Vector2(rectangle.Right, rectangle.Top));
+            vectors.Add(new Vector2(rectangle.Right, rectangle.Bottom));
+            vectors.Add(new Vector2(rectangle.Left, rectangle.Bottom));
             // Repeats the top-left corner so the fourth edge, from bottom-left back to top-left,
             // is drawn.
-            vectors.Add(new Vector2(angledRect.Left, angledRect.Top));
+            vectors.Add(new Vector2(rectangle.Left, rectangle.Top));
 
             for (var i = 1; i < vectors.Count; i++)
             {

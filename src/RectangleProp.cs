@@ -56,10 +56,10 @@ namespace Soccer
       // Factor of 1 gives bounds the full texture size with zero offsets; lowering it would shrink
       // the box around the centre.
       var width = (int)(_textureDefault.Width * 1);
-      var xOffime = (_textureDefault.Width - width) / 2;
+      var xOffset = (_textureDefault.Width - width) / 2;
       var height = (int)(_textureDefault.Height * 1);
-      var yOffime = (_textureDefault.Height - height) / 2;
-      localBounds = new Rectangle(xOffime, yOffime, width, height);
+      var yOffset = (_textureDefault.Height - height) / 2;
+      localBounds = new Rectangle(xOffset, yOffset, width, height);
     }
 
     public void Update(GameTime gameTime)

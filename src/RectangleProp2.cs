@@ -64,11 +64,11 @@ namespace Soccer
       var height = (int)Dimensions.Y;
       // The factor of 1 makes the bounds the full Dimensions with zero offsets; a smaller factor
       // would shrink them and centre them.
-      var widthOffset = (int)(width * 1);
-      var xOffime = (width - widthOffset) / 2;
-      var heightOffset = (int)(height * 1);
-      var yOffime = (height - heightOffset) / 2;
-      localBounds = new Rectangle(xOffime, yOffime, widthOffset, heightOffset);
+      var boundsWidth = (int)(width * 1);
+      var xOffset = (width - boundsWidth) / 2;
+      var boundsHeight = (int)(height * 1);
+      var yOffset = (height - boundsHeight) / 2;
+      localBounds = new Rectangle(xOffset, yOffset, boundsWidth, boundsHeight);
     }
 
     public void Update(GameTime gameTime)

@@ -5,7 +5,7 @@ namespace Soccer
     public class StartCountDown
     {
         private Letters2 _letters;
-        private float _timer1;
+        private float _timer;
         private float MaxCdRate = 0.7f;
 
         private enum CDState
@@ -27,7 +27,7 @@ namespace Soccer
             FinishedCountDown = false;
             // Starting at half a step makes the blank Start state last only 0.35 s before "Three"
             // appears; every later state lasts the full 0.7 s.
-            _timer1 = MaxCdRate / 2;
+            _timer = MaxCdRate / 2;
             _letters = new Letters2(
                 "TappyPlane-Blue",
                 Microsoft.Xna.Framework.Color.White,
@@ -49,13 +49,13 @@ namespace Soccer
             // Once finished, the timer, state and letters stop updating for good, since nothing
             // here resets the flag.
             if(FinishedCountDown) { return; }
-            _timer1 = System.Math.Max(_timer1 - (float)gameTime.ElapsedGameTime.TotalSeconds, 0);
-            if(_timer1 <= 0)
+            _timer = System.Math.Max(_timer - (float)gameTime.ElapsedGameTime.TotalSeconds, 0);
+            if(_timer <= 0)
             {
                 // Relies on the enum order Start, Three, Two, One, Go, End; reordering or
                 // inserting members changes the sequence shown.
                 state += 1;
-                _timer1 = MaxCdRate;
+                _timer = MaxCdRate;
             }
             // Finishes when state reaches End, so after Go has had its full 0.7 s; End is never
             // drawn.
@@ -81,8 +81,8 @@ namespace Soccer
                         "Three",
                         false,
                         false,
-                         Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer1 / MaxCdRate)),
-                        1 - .1f * (_timer1 / MaxCdRate));
+                         Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer / MaxCdRate)),
+                        1 - .1f * (_timer / MaxCdRate));
                     break;
                 case CDState.Two:
                     _letters.Draw(spriteBatch, 
@@ -90,8 +90,8 @@ namespace Soccer
                         "Two", 
                         false,
                         false,
-                        Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer1 / MaxCdRate)),
-                        1 - .1f * (_timer1 / MaxCdRate));
+                        Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer / MaxCdRate)),
+                        1 - .1f * (_timer / MaxCdRate));
                     break;
                 case CDState.One:
                     _letters.Draw(spriteBatch, 
@@ -99,21 +99,21 @@ namespace Soccer
                         "One", 
                         false,
                         false,
-                        Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer1 / MaxCdRate)),
-                        1 - .1f * (_timer1 / MaxCdRate));
+                        Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer / MaxCdRate)),
+                        1 - .1f * (_timer / MaxCdRate));
                     break;
                 case CDState.Go:
                     // For the last 0.2 s, "Go" fades to nothing instead of holding at half
                     // brightness.
-                    if(_timer1 > 0.2)
+                    if(_timer > 0.2)
                     {
                         _letters.Draw(spriteBatch, 
                             new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y), 
                             "Go", 
                             false,
                             false,
-                            Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer1 / MaxCdRate)),
-                            2.2f - 1.3f * (_timer1 / MaxCdRate));
+                            Microsoft.Xna.Framework.Color.White * (0.5f + 0.5f * (_timer / MaxCdRate)),
+                            2.2f - 1.3f * (_timer / MaxCdRate));
                     }
                     else
                     {
@@ -122,8 +122,8 @@ namespace Soccer
                             "Go",
                             false,
                             false,
-                            Microsoft.Xna.Framework.Color.White * (0.64285714f * (_timer1 / 0.2f)),
-                            2.2f - 1.3f * (_timer1 / MaxCdRate));
+                            Microsoft.Xna.Framework.Color.White * (0.64285714f * (_timer / 0.2f)),
+                            2.2f - 1.3f * (_timer / MaxCdRate));
                     }
                     break;
             }
