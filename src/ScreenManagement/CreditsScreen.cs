@@ -57,10 +57,10 @@ namespace Soccer.ScreenManagement
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            Vector2 _baseDrawVector = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
+            Vector2 screenCenter = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
             _backgroundGalaxy.Draw(spriteBatch);
             _backgroundDebris.Draw(spriteBatch);
-            _letters.Draw(spriteBatch, new Vector2(_baseDrawVector.X, 160), "Credits", true, false);
+            _letters.Draw(spriteBatch, new Vector2(screenCenter.X, 160), "Credits", true, false);
             base.Draw(gameTime);
         }
     }

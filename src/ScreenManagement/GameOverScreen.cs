@@ -16,7 +16,7 @@ namespace Soccer.ScreenManagement
     {
         private MenuComponent2 horizMenu;
         private Letters2 _letters, _letters2, _scoreText;
-        private int _s = 20;
+        private int _borderWidth = 20;
         private Texture2D coinTexture;
 
         private Texture2D _bg, _bg2;
@@ -203,13 +203,13 @@ namespace Soccer.ScreenManagement
             int horizPanelHeight = (int)(_letters2.GetHeight() * fontScale);
 
             int totalPanelWidth = _letters2.GetWidth(maxWordLength + 2);
-            // The outer panel holds the stat lines, the TOTAL row, the menu, two _s borders and
-            // indent padding; the indent - indent/2 + indent/2 terms add up to one indent.
-            int totalHeight = totalVerticalPanelHeight + horizPanelHeight + indent * 4 + menuHeight + _s * 2 + indent - indent/2 + indent/2;
+            // The outer panel holds the stat lines, the TOTAL row, the menu, two borders and indent
+            // padding; the indent - indent/2 + indent/2 terms add up to one indent.
+            int totalHeight = totalVerticalPanelHeight + horizPanelHeight + indent * 4 + menuHeight + _borderWidth * 2 + indent - indent/2 + indent/2;
 
             // The right panel takes what is left of the outer width after the TOTAL panel, the
             // borders of both panels and the indent gaps.
-            int rightPanelWidth = totalPanelWidth - leftPanelWidth - _s*2 - indent*3 + indent /2;
+            int rightPanelWidth = totalPanelWidth - leftPanelWidth - _borderWidth*2 - indent*3 + indent /2;
             int rightPanelHeight = (int)(_letters2.GetHeight() * fontScale);
             #endregion
 
@@ -217,10 +217,10 @@ namespace Soccer.ScreenManagement
 
             Vector2 totalPanelPos = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2 - (totalHeight / 2) + transitionOffset - panelVOffset);
             Vector2 horizPanelPos = new Vector2(Resolution.VirtualWidth / 2, totalPanelPos.Y + indent + indent / 2);
-            Vector2 leftPanelPos = new Vector2((Resolution.VirtualWidth / 2 - totalPanelWidth / 2 + leftPanelWidth / 2) + indent, horizPanelPos.Y + totalVerticalPanelHeight + indent + _s * 2 - indent / 2);
+            Vector2 leftPanelPos = new Vector2((Resolution.VirtualWidth / 2 - totalPanelWidth / 2 + leftPanelWidth / 2) + indent, horizPanelPos.Y + totalVerticalPanelHeight + indent + _borderWidth * 2 - indent / 2);
             // The right panel sits just right of the left panel: half the left width, then the two
             // borders, then half its own width, then half an indent gap.
-            Vector2 rightPanelPos = new Vector2(leftPanelPos.X + leftPanelWidth / 2 + _s*2 + rightPanelWidth/2 + indent/2, leftPanelPos.Y);
+            Vector2 rightPanelPos = new Vector2(leftPanelPos.X + leftPanelWidth / 2 + _borderWidth*2 + rightPanelWidth/2 + indent/2, leftPanelPos.Y);
 
             #endregion
             if (_backDrop)
@@ -230,10 +230,10 @@ namespace Soccer.ScreenManagement
             Color c = Color.White * ((MAX_TRANSITION_OFFSET - transitionOffset) / MAX_TRANSITION_OFFSET);
             if (Math.Abs(transitionOffset2) < 0.05)
             {
-                Panel.Draw(spriteBatch, _bg, totalPanelPos, _s, totalPanelWidth, totalHeight, c);
-                Panel.Draw(spriteBatch, _bg2, horizPanelPos, _s, maxHorizPanelWidth, totalVerticalPanelHeight, c);
-                Panel.Draw(spriteBatch, _bg2, leftPanelPos, _s, leftPanelWidth, horizPanelHeight, c);
-                Panel.Draw(spriteBatch, _bg2, rightPanelPos, _s, rightPanelWidth, rightPanelHeight, c);
+                Panel.Draw(spriteBatch, _bg, totalPanelPos, _borderWidth, totalPanelWidth, totalHeight, c);
+                Panel.Draw(spriteBatch, _bg2, horizPanelPos, _borderWidth, maxHorizPanelWidth, totalVerticalPanelHeight, c);
+                Panel.Draw(spriteBatch, _bg2, leftPanelPos, _borderWidth, leftPanelWidth, horizPanelHeight, c);
+                Panel.Draw(spriteBatch, _bg2, rightPanelPos, _borderWidth, rightPanelWidth, rightPanelHeight, c);
 
                 Vector2 pos = new Vector2(totalPanelPos.X, horizPanelPos.Y + (_letters2.GetHeight() * fontScale / 2));
                 int totalSpace = 50;
@@ -258,7 +258,7 @@ namespace Soccer.ScreenManagement
                 // width is measured with _scoreText while the number is drawn with _letters2.
                 spriteBatch.Draw(coinTexture, new Vector2(pos.X - coinTexture.Width / 2 - _scoreText.GetWidth(text, 1.4f) / 2, pos.Y), null, null, new Vector2(coinTexture.Width / 2, coinTexture.Height / 2), 0f, new Vector2(0.7f, 0.7f), null, SpriteEffects.None, 0f);
 
-                pos = new Vector2(leftPanelPos.X, leftPanelPos.Y + horizPanelHeight + indent + _s);
+                pos = new Vector2(leftPanelPos.X, leftPanelPos.Y + horizPanelHeight + indent + _borderWidth);
                 horizMenu.CenterPosition = new Vector2(horizMenu.CenterPosition.X, pos.Y + (menuHeight / 2) + indent/2);
             }
             else

@@ -15,7 +15,7 @@ namespace Soccer.ScreenManagement
     {
         private MenuComponent2 horizMenu;
         private Letters2 _letters, _letters2, _scoreText;
-        private int _s = 20;
+        private int _borderWidth = 20;
         private Texture2D coinTexture;
 
         private Texture2D _bg;
@@ -146,20 +146,20 @@ namespace Soccer.ScreenManagement
             }
             if (Math.Abs(transitionOffset2) < 0.05)
             {
-                // The nine draws below build a nine-slice panel: corners stay _s by _s, edges
-                // stretch along one axis, and the centre stretches both ways. The source
-                // rectangles assume the texture is at least 2*_s in each dimension.
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _s), (int)(panelPos.Y - _s), _s, _s), new Rectangle(0, 0, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y - _s), panelWidth, _s), new Rectangle(_s, 0, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y - _s), _s, _s), new Rectangle(_bg.Width - _s, 0, _s, _s), c);
+                // The nine draws below build a nine-slice panel: corners stay _borderWidth square,
+                // edges stretch along one axis, and the centre stretches both ways. The source
+                // rectangles assume the texture is at least 2*_borderWidth in each dimension.
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _borderWidth), (int)(panelPos.Y - _borderWidth), _borderWidth, _borderWidth), new Rectangle(0, 0, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y - _borderWidth), panelWidth, _borderWidth), new Rectangle(_borderWidth, 0, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y - _borderWidth), _borderWidth, _borderWidth), new Rectangle(_bg.Width - _borderWidth, 0, _borderWidth, _borderWidth), c);
 
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _s), (int)(panelPos.Y), _s, messageHeight), new Rectangle(0, _s, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y), panelWidth, messageHeight), new Rectangle(_s, _s, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y), _s, messageHeight), new Rectangle(_bg.Width - _s, _s, _s, _s), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _borderWidth), (int)(panelPos.Y), _borderWidth, messageHeight), new Rectangle(0, _borderWidth, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y), panelWidth, messageHeight), new Rectangle(_borderWidth, _borderWidth, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y), _borderWidth, messageHeight), new Rectangle(_bg.Width - _borderWidth, _borderWidth, _borderWidth, _borderWidth), c);
 
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _s), (int)(panelPos.Y + messageHeight), _s, _s), new Rectangle(0, _bg.Height - _s, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y + messageHeight), panelWidth, _s), new Rectangle(_s, _bg.Height - _s, _s, _s), c);
-                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y + messageHeight), _s, _s), new Rectangle(_bg.Width - _s, _bg.Height - _s, _s, _s), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2 - _borderWidth), (int)(panelPos.Y + messageHeight), _borderWidth, _borderWidth), new Rectangle(0, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X - panelWidth / 2), (int)(panelPos.Y + messageHeight), panelWidth, _borderWidth), new Rectangle(_borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
+                spriteBatch.Draw(_bg, new Rectangle((int)(panelPos.X + panelWidth / 2), (int)(panelPos.Y + messageHeight), _borderWidth, _borderWidth), new Rectangle(_bg.Width - _borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
 
                 Vector2 pos = new Vector2(panelPos.X, panelPos.Y + (_letters2.GetHeight() * fontScale / 2) + _letters2.GetHeight());
                 for (int i = 0; i < words.Count; i++)

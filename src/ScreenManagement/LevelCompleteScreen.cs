@@ -49,7 +49,7 @@ namespace Soccer.ScreenManagement
         /// <summary>
         /// Margin passed to Panel.Draw and used in the spacing sums that set the panel layout.
         /// </summary>
-        int _s = 20;
+        int _borderWidth = 20;
 
         string _message;
 
@@ -161,17 +161,17 @@ namespace Soccer.ScreenManagement
 
             // Scales by frames at 60 fps so the animation speed does not depend on the frame rate.
             // At 30 fps this is 2.
-            float offset = (float)gameTime.ElapsedGameTime.TotalSeconds * 60.0f;
+            float timeScale = (float)gameTime.ElapsedGameTime.TotalSeconds * 60.0f;
 
             // Decreases in proportion to the remaining value, which gives an ease-out that
             // approaches 0 quickly. For example, 150 minus 20 gives 130 in the first 60 fps frame.
             // Math.Max stops any overshoot below zero.
-            transitionOffset2 = Math.Max(transitionOffset2 - 20 * offset * (transitionOffset2 / MAX_TRANSITION_OFFSET2), 0);
+            transitionOffset2 = Math.Max(transitionOffset2 - 20 * timeScale * (transitionOffset2 / MAX_TRANSITION_OFFSET2), 0);
 
             // The panels begin moving only after the title slide has effectively finished.
             if (Math.Abs(transitionOffset2) < 0.05)
             {
-                transitionOffset = Math.Max(transitionOffset - 6 * offset * (transitionOffset / MAX_TRANSITION_OFFSET), 0);
+                transitionOffset = Math.Max(transitionOffset - 6 * timeScale * (transitionOffset / MAX_TRANSITION_OFFSET), 0);
             }
 
             if (Math.Abs(transitionOffset) < 0.05)
@@ -180,13 +180,13 @@ namespace Soccer.ScreenManagement
                 {
                     // The text lines animate in turn. Each timer starts only once the one before
                     // it is below 0.05.
-                    transitionTimes[0] = Math.Max(transitionTimes[0] - 6 * offset * (transitionTimes[0] / MAX_TRANSITION_TEXT), 0);
+                    transitionTimes[0] = Math.Max(transitionTimes[0] - 6 * timeScale * (transitionTimes[0] / MAX_TRANSITION_TEXT), 0);
 
                     for (int i = 1; i < transitionTimes.Count; i++)
                     {
                         if (Math.Abs(transitionTimes[i - 1]) < 0.05)
                         {
-                            transitionTimes[i] = Math.Max(transitionTimes[i] - 6 * offset * (transitionTimes[i] / MAX_TRANSITION_TEXT), 0);
+                            transitionTimes[i] = Math.Max(transitionTimes[i] - 6 * timeScale * (transitionTimes[i] / MAX_TRANSITION_TEXT), 0);
                         }
                     }
                 }
@@ -200,7 +200,7 @@ namespace Soccer.ScreenManagement
                     if (coins < _localData.CoinsCollected)
                     {
                         // One coin per 60 fps frame at any frame rate, stopping at CoinsCollected.
-                        coins = Math.Min(coins + 1 * offset, _localData.CoinsCollected);
+                        coins = Math.Min(coins + 1 * timeScale, _localData.CoinsCollected);
                     }
                 }
             }
@@ -222,9 +222,9 @@ namespace Soccer.ScreenManagement
 
             Vector2 pos = new Vector2(Resolution.VirtualWidth / 2, 170);
 
-            float ss = 1.7f;
+            float fontScale = 1.7f;
 
-            int verticalIndent = (int)horizMenu.GetTotalHeight();
+            int menuHeight = (int)horizMenu.GetTotalHeight();
             int panelInset = (int)(this._letters2.GetHeight() * 1.8f / 2);
 
             int maxLettersLeft = 0;
@@ -248,33 +248,33 @@ namespace Soccer.ScreenManagement
             maxLettersLeft = MathHelper.Max(27, maxLettersLeft - 6);
 
             int panelWidth = this._letters2.GetWidth(maxLettersLeft + 2) - panelInset * 2;
-            int panelHeight = (int)(this._letters2.GetHeight() * ss * _messageParts.Count);
+            int panelHeight = (int)(this._letters2.GetHeight() * fontScale * _messageParts.Count);
 
-            int rightPanelWidth = this._letters2.GetWidth(leftText) + panelInset * 2;
-            int rightPanelHeight = (int)(this._letters2.GetHeight() * ss * 1);
+            int leftPanelWidth = this._letters2.GetWidth(leftText) + panelInset * 2;
+            int leftPanelHeight = (int)(this._letters2.GetHeight() * fontScale * 1);
 
 
-            int menuWidth = this._letters2.GetWidth(maxLettersLeft + 2);
+            int totalPanelWidth = this._letters2.GetWidth(maxLettersLeft + 2);
 
             // The panelInset terms cancel to an extra panelInset, so the total is the panel
-            // heights plus 5 insets, the menu height and 2*_s.
-            int totalHeight = panelHeight + rightPanelHeight + panelInset * 4 + verticalIndent + _s * 2 + panelInset - panelInset / 2 + panelInset/2;
-            int totalWidth = menuWidth - rightPanelWidth - _s * 2 - panelInset * 3 + panelInset/2;
+            // heights plus 5 insets, the menu height and 2*_borderWidth.
+            int totalHeight = panelHeight + leftPanelHeight + panelInset * 4 + menuHeight + _borderWidth * 2 + panelInset - panelInset / 2 + panelInset/2;
+            int rightPanelWidth = totalPanelWidth - leftPanelWidth - _borderWidth * 2 - panelInset * 3 + panelInset/2;
 
-            int chartHeight = (int)(this._letters2.GetHeight() * ss);
+            int rightPanelHeight = (int)(this._letters2.GetHeight() * fontScale);
 
             Vector2 backPosition = new Vector2(Resolution.VirtualWidth / 2,
                                                Resolution.VirtualHeight / 2 - totalHeight / 2
                                                + transitionOffset - panelVOffset);
 
             // Opacity follows the panel slide, going from 0 at offset 50 to fully opaque at 0.
-            Vector2 backPosition2 = new Vector2(Resolution.VirtualWidth / 2, backPosition.Y + panelInset + panelInset/2);
+            Vector2 messagePanelPos = new Vector2(Resolution.VirtualWidth / 2, backPosition.Y + panelInset + panelInset/2);
 
-            Vector2 menuPos = new Vector2(Resolution.VirtualWidth / 2 - menuWidth /2 + rightPanelWidth/2 + panelInset,
-                                          backPosition2.Y + panelHeight + panelInset + _s * 2 - panelInset/2
+            Vector2 leftPanelPos = new Vector2(Resolution.VirtualWidth / 2 - totalPanelWidth /2 + leftPanelWidth/2 + panelInset,
+                                          messagePanelPos.Y + panelHeight + panelInset + _borderWidth * 2 - panelInset/2
                 );
 
-            Vector2 other = new Vector2(menuPos.X + rightPanelWidth / 2 + _s*2 + totalWidth/2+panelInset/2, menuPos.Y);
+            Vector2 rightPanelPos = new Vector2(leftPanelPos.X + leftPanelWidth / 2 + _borderWidth*2 + rightPanelWidth/2+panelInset/2, leftPanelPos.Y);
 
             if (_backDrop)
             {
@@ -286,35 +286,35 @@ namespace Soccer.ScreenManagement
 
             if (Math.Abs(transitionOffset2) < 0.05)
             {
-                Panel.Draw(spriteBatch, _bg, backPosition, _s, menuWidth, totalHeight, color);
-                Panel.Draw(spriteBatch, _bg2, backPosition2, _s, panelWidth, panelHeight, color);
-                Panel.Draw(spriteBatch, _bg2, menuPos, _s, rightPanelWidth, rightPanelHeight, color);
-                Panel.Draw(spriteBatch, _bg2, other, _s, totalWidth, chartHeight, color);
+                Panel.Draw(spriteBatch, _bg, backPosition, _borderWidth, totalPanelWidth, totalHeight, color);
+                Panel.Draw(spriteBatch, _bg2, messagePanelPos, _borderWidth, panelWidth, panelHeight, color);
+                Panel.Draw(spriteBatch, _bg2, leftPanelPos, _borderWidth, leftPanelWidth, leftPanelHeight, color);
+                Panel.Draw(spriteBatch, _bg2, rightPanelPos, _borderWidth, rightPanelWidth, rightPanelHeight, color);
 
-                Vector2 position = new Vector2(backPosition.X, backPosition2.Y + _letters2.GetHeight() * ss / 2);
+                Vector2 position = new Vector2(backPosition.X, messagePanelPos.Y + _letters2.GetHeight() * fontScale / 2);
 
-                int dots = 50;
+                int totalSpace = 50;
 
                 string[] rightParts = rightText.Split('\n');
                 for (int i = 0; i < _messageParts.Count; i++)
                 {
-                    _letters2.Draw(spriteBatch, new Vector2(position.X - (_letters2.GetWidth(_messageParts[i]))/2 + dots, position.Y), _messageParts[i], false);
+                    _letters2.Draw(spriteBatch, new Vector2(position.X - (_letters2.GetWidth(_messageParts[i]))/2 + totalSpace, position.Y), _messageParts[i], false);
 
                     // The value column slides in from the right by half the line's remaining timer
                     // and fades in as that timer falls to 0.
                     _letters2.Draw(spriteBatch,
-                        new Vector2(position.X + (_letters2.GetWidth(rightParts[i]))/2 + _letters2.GetWidth(1) + dots + transitionTimes[i]*0.5f, position.Y),
+                        new Vector2(position.X + (_letters2.GetWidth(rightParts[i]))/2 + _letters2.GetWidth(1) + totalSpace + transitionTimes[i]*0.5f, position.Y),
                         rightParts[i],
                         false, false,
                         new Color(45, 73, 94)*((MAX_TRANSITION_TEXT-transitionTimes[i])/MAX_TRANSITION_TEXT));
 
-                    position.Y += _letters2.GetHeight() * ss;
+                    position.Y += _letters2.GetHeight() * fontScale;
                 }
 
-                position = new Vector2(menuPos.X, menuPos.Y + _letters2.GetHeight() * ss / 2);
+                position = new Vector2(leftPanelPos.X, leftPanelPos.Y + _letters2.GetHeight() * fontScale / 2);
                 _letters2.Draw(spriteBatch, position, leftText, false);
 
-                position = new Vector2(other.X + coinTexture.Width / 4, other.Y + _letters2.GetHeight()*ss/2);
+                position = new Vector2(rightPanelPos.X + coinTexture.Width / 4, rightPanelPos.Y + _letters2.GetHeight()*fontScale/2);
 
                 // The coin total counts up from CoinsTotal to CoinsTotal plus CoinsCollected as
                 // coins rises in Update.
@@ -334,9 +334,9 @@ namespace Soccer.ScreenManagement
                     new Vector2(0.7f,0.7f)
                 );
 
-                position = new Vector2(menuPos.X, menuPos.Y + rightPanelHeight + panelInset + _s);
+                position = new Vector2(leftPanelPos.X, leftPanelPos.Y + leftPanelHeight + panelInset + _borderWidth);
 
-                this.horizMenu.CenterPosition = new Vector2(this.horizMenu.CenterPosition.X, position.Y + verticalIndent / 2 + panelInset/2);
+                this.horizMenu.CenterPosition = new Vector2(this.horizMenu.CenterPosition.X, position.Y + menuHeight / 2 + panelInset/2);
             }
             else
             {

@@ -22,13 +22,13 @@ namespace Soccer.ScreenManagement
         BackgroundDebris _backgroundDebris;
         Letters2 _letters;
         Letters2 _scoreText;
-        Texture2D coinTexture;
-        Texture2D coinTexture2;
-        Texture2D coinTexture3;
+        Texture2D planetTexture;
+        Texture2D arrowTexture;
+        Texture2D backDropTexture;
         List<Texture2D> planetTextures = new List<Texture2D>();
         String[] planets = {"Noinus","Ploventora","Cebruphus","Oyclite","Madrotura" };
         int separatorDistance = 900;
-        float magicalNumber=600;
+        float scrollOffset=600;
         protected virtual Randomizer Randomizer { get; set; }
 
         public void SetSelectedIndexItemText(String str) { menuComponent._menuItems[SelectedIndex] = str; }
@@ -47,7 +47,7 @@ namespace Soccer.ScreenManagement
             maxLevels = gameSave.HighScores.Length - 1;
             // The scroll offset starts at the selected planet's position, so the row does not
             // slide in from level 0 when the screen opens.
-            magicalNumber = SelectedLevel * separatorDistance;
+            scrollOffset = SelectedLevel * separatorDistance;
             Randomizer = new Randomizer(false);
             // A negative index shows a score of 0, and an index past the table shows 1, so the
             // array is never read out of range.
@@ -72,9 +72,9 @@ namespace Soccer.ScreenManagement
                     null
                 );
             _scoreText.LoadContent(game.Content);
-            coinTexture = game.Content.Load<Texture2D>("all-assets/game/planet1");
-            coinTexture2 = game.Content.Load<Texture2D>("all-assets/game/arrowLeft");
-            coinTexture3 = game.Content.Load<Texture2D>("all-assets/levels/backDrop");
+            planetTexture = game.Content.Load<Texture2D>("all-assets/game/planet1");
+            arrowTexture = game.Content.Load<Texture2D>("all-assets/game/arrowLeft");
+            backDropTexture = game.Content.Load<Texture2D>("all-assets/levels/backDrop");
             planetTextures.Add(game.Content.Load<Texture2D>("all-assets/levels/level0"));
             planetTextures.Add(game.Content.Load<Texture2D>("all-assets/levels/level1"));
             planetTextures.Add(game.Content.Load<Texture2D>("all-assets/levels/level2"));
@@ -89,15 +89,15 @@ namespace Soccer.ScreenManagement
             // Eases the offset toward SelectedLevel * 900 by 20% of the remaining gap per 1/60 s.
             // For example, a gap of 900 at 60 fps moves 180, then 144, then 115.2, closing in
             // without a fixed end time.
-            if (magicalNumber < SelectedLevel * separatorDistance)
+            if (scrollOffset < SelectedLevel * separatorDistance)
             {
-                float difference = Math.Abs(magicalNumber - SelectedLevel * separatorDistance);
-                magicalNumber += 0.2f * difference * (float)gameTime.ElapsedGameTime.TotalSeconds * 60;
+                float difference = Math.Abs(scrollOffset - SelectedLevel * separatorDistance);
+                scrollOffset += 0.2f * difference * (float)gameTime.ElapsedGameTime.TotalSeconds * 60;
             }
-            if (magicalNumber > SelectedLevel * separatorDistance)
+            if (scrollOffset > SelectedLevel * separatorDistance)
             {
-                float difference = Math.Abs(magicalNumber - SelectedLevel * separatorDistance);
-                magicalNumber -= 0.2f * difference * (float)gameTime.ElapsedGameTime.TotalSeconds * 60;
+                float difference = Math.Abs(scrollOffset - SelectedLevel * separatorDistance);
+                scrollOffset -= 0.2f * difference * (float)gameTime.ElapsedGameTime.TotalSeconds * 60;
             }
             // Clamps LevelSelected into 0..HighScores.Length-1 before it is used for scrolling and
             // arrows.
@@ -141,12 +141,12 @@ namespace Soccer.ScreenManagement
                 {
                     c = Color.White*0.3f;
                 }
-                spriteBatch.Draw(coinTexture3, new Vector2(screenCenter.X + i * separatorDistance-magicalNumber, screenCenter.Y), null, null,
-                                 new Vector2((float)(coinTexture3.Width / 2), (float)(coinTexture3.Height / 2)), 0f,
+                spriteBatch.Draw(backDropTexture, new Vector2(screenCenter.X + i * separatorDistance-scrollOffset, screenCenter.Y), null, null,
+                                 new Vector2((float)(backDropTexture.Width / 2), (float)(backDropTexture.Height / 2)), 0f,
                                  new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.025f)) * 0.85f, (Color?)c,
                                  SpriteEffects.None, 0f
                              );
-                spriteBatch.Draw(planetTextures[i], new Vector2(screenCenter.X + i * separatorDistance - magicalNumber, screenCenter.Y), null, null,
+                spriteBatch.Draw(planetTextures[i], new Vector2(screenCenter.X + i * separatorDistance - scrollOffset, screenCenter.Y), null, null,
                 new Vector2((float)(planetTextures[i].Width / 2), (float)(planetTextures[i].Height / 2)), 0f,
                 new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.01f)) * 0.583f, (Color?)c,
                 SpriteEffects.None, 0f
@@ -155,8 +155,8 @@ namespace Soccer.ScreenManagement
             // The left arrow shows only when an earlier level exists.
             if (SelectedLevel>0)
             {
-                spriteBatch.Draw(coinTexture2, new Vector2(screenCenter.X - 400 - Randomizer.GetOscillation2(2f,5), screenCenter.Y), null, null,
-                                    new Vector2((float)(coinTexture2.Width / 2), (float)(coinTexture2.Height / 2)), 0f,
+                spriteBatch.Draw(arrowTexture, new Vector2(screenCenter.X - 400 - Randomizer.GetOscillation2(2f,5), screenCenter.Y), null, null,
+                                    new Vector2((float)(arrowTexture.Width / 2), (float)(arrowTexture.Height / 2)), 0f,
                                     new Vector2(1f, 1f), null,
                                     SpriteEffects.None, 0f
                                 );
@@ -165,8 +165,8 @@ namespace Soccer.ScreenManagement
             // high-score index.
             if (SelectedLevel < maxLevels)
             {
-                spriteBatch.Draw(coinTexture2, new Vector2(screenCenter.X + 400 + Randomizer.GetOscillation2(2f, 5),screenCenter.Y), null, null,
-                                    new Vector2((float)(coinTexture2.Width / 2), (float)(coinTexture2.Height / 2)), 0f,
+                spriteBatch.Draw(arrowTexture, new Vector2(screenCenter.X + 400 + Randomizer.GetOscillation2(2f, 5),screenCenter.Y), null, null,
+                                    new Vector2((float)(arrowTexture.Width / 2), (float)(arrowTexture.Height / 2)), 0f,
                                     new Vector2(1f, 1f), null,
                                     SpriteEffects.FlipHorizontally, 0f
                                 );

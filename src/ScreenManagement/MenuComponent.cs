@@ -150,50 +150,50 @@ namespace Soccer.ScreenManagement
             int width = (int)_calculatedWidth;
             Vector2 center = new Vector2(Resolution.VirtualWidth/2,Resolution.VirtualHeight/2+_verticalOffset);
 
-            Color level1 = new Color(195,195,229);
-            // level1 is overwritten with white on the next line, so the tint above has no effect.
-            level1 *= 0.5f;
-            level1 = Color.White;
+            Color color = new Color(195,195,229);
+            // color is overwritten with white on the next line, so the tint above has no effect.
+            color *= 0.5f;
+            color = Color.White;
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - EDGE), (int)(center.Y - EDGE), EDGE, EDGE),
-                new Rectangle(0, 0, EDGE, EDGE), level1);
+                new Rectangle(0, 0, EDGE, EDGE), color);
             // The top edge is split into two halves around a centred EDGE-wide piece taken from
             // the texture's middle, so the middle piece stays unstretched whatever the width.
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)(center.Y - EDGE), width / 2 - EDGE/2, EDGE),
-                new Rectangle(EDGE / 2, 0, EDGE / 2, EDGE), level1);
+                new Rectangle(EDGE / 2, 0, EDGE / 2, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - EDGE / 2), (int)(center.Y - EDGE), EDGE, EDGE),
-                new Rectangle(EDGE, 0, EDGE, EDGE), level1);
+                new Rectangle(EDGE, 0, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + EDGE / 2), (int)(center.Y - EDGE), width / 2 - EDGE/2, EDGE),
-                new Rectangle(EDGE * 2, 0, EDGE / 2, EDGE), level1);
+                new Rectangle(EDGE * 2, 0, EDGE / 2, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y - EDGE), EDGE, EDGE),
-                new Rectangle((int)(_bg.Width - EDGE), 0, EDGE, EDGE), level1);
+                new Rectangle((int)(_bg.Width - EDGE), 0, EDGE, EDGE), color);
 
             // Side and centre pieces are stretched to the measured menu height; the top row sits
             // EDGE above center.Y.
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - EDGE), (int)center.Y , EDGE, height),
-                new Rectangle(0, EDGE, EDGE, EDGE), level1);
+                new Rectangle(0, EDGE, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)center.Y, width, height),
-                new Rectangle(EDGE, EDGE, EDGE, EDGE), level1);
+                new Rectangle(EDGE, EDGE, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg, 
                 new Rectangle((int)(center.X + width / 2), (int)center.Y , EDGE, height),
-                new Rectangle((int)(_bg.Width - EDGE), EDGE, EDGE, EDGE), level1);
+                new Rectangle((int)(_bg.Width - EDGE), EDGE, EDGE, EDGE), color);
 
 
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - EDGE), (int)(center.Y + height), EDGE, EDGE),
-                new Rectangle(0, (int)(_bg.Height - EDGE), EDGE, EDGE), level1);
+                new Rectangle(0, (int)(_bg.Height - EDGE), EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)(center.Y + height), width, EDGE),
-                new Rectangle(EDGE, (int)(_bg.Height - EDGE), EDGE, EDGE), level1);
+                new Rectangle(EDGE, (int)(_bg.Height - EDGE), EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y + height), EDGE, EDGE),
-                new Rectangle((int)(_bg.Width - EDGE), (int)(_bg.Height - EDGE), EDGE, EDGE), level1);
+                new Rectangle((int)(_bg.Width - EDGE), (int)(_bg.Height - EDGE), EDGE, EDGE), color);
 
             // The title is drawn over the top border, half an EDGE in from the left corner.
             _menuTitle.Draw(_spriteBatch, new Vector2((int)(center.X - width / 2 - EDGE / 2), center.Y - EDGE / 2), _menuTitleText);

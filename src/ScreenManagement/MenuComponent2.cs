@@ -30,7 +30,7 @@ namespace Soccer.ScreenManagement
         float _calculatedWidth = 0;
         float _calculatedHeight = 0;
         float _horizontalSpacing;
-        int _s = 20;
+        int _borderWidth = 20;
         float _longestWidth;
         public Vector2 CenterPosition { get; set; }
         Vector2 drawPosition;
@@ -123,7 +123,7 @@ namespace Soccer.ScreenManagement
         /// </summary>
         public float GetTotalHeight()
         {
-            return _letters2.GetHeight() + _s * 2;
+            return _letters2.GetHeight() + _borderWidth * 2;
         }
         public float GetTotalWidth()
         {
@@ -136,20 +136,20 @@ namespace Soccer.ScreenManagement
 
             for (int i = 0; i < _menuItems.Length; i++)
             {
-                int x = _letters2.GetHeight();
-                float y = _longestWidth;
-                Vector2 drawPos = new Vector2(drawPosition.X, drawPosition.Y - x / 2);
+                int height = _letters2.GetHeight();
+                float width = _longestWidth;
+                Vector2 drawPos = new Vector2(drawPosition.X, drawPosition.Y - height / 2);
 
                 Color c = Color.White;
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2 - _s), (int)(drawPos.Y - _s), _s, _s), new Rectangle(0, 0, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2), (int)(drawPos.Y - _s), (int)y, _s), new Rectangle(_s, 0, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + y / 2), (int)(drawPos.Y - _s), _s, _s), new Rectangle(_bg.Width - _s, 0, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2 - _s), (int)drawPos.Y, _s, x), new Rectangle(0, _s, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2), (int)drawPos.Y, (int)y, x), new Rectangle(_s, _s, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + y / 2), (int)drawPos.Y, _s, x), new Rectangle(_bg.Width - _s, _s, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2 - _s), (int)(drawPos.Y + x), _s, _s), new Rectangle(0, _bg.Height - _s, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - y / 2), (int)(drawPos.Y + x), (int)y, _s), new Rectangle(_s, _bg.Height - _s, _s, _s), c);
-                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + y / 2), (int)(drawPos.Y + x), _s, _s), new Rectangle(_bg.Width - _s, _bg.Height - _s, _s, _s), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2 - _borderWidth), (int)(drawPos.Y - _borderWidth), _borderWidth, _borderWidth), new Rectangle(0, 0, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2), (int)(drawPos.Y - _borderWidth), (int)width, _borderWidth), new Rectangle(_borderWidth, 0, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + width / 2), (int)(drawPos.Y - _borderWidth), _borderWidth, _borderWidth), new Rectangle(_bg.Width - _borderWidth, 0, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2 - _borderWidth), (int)drawPos.Y, _borderWidth, height), new Rectangle(0, _borderWidth, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2), (int)drawPos.Y, (int)width, height), new Rectangle(_borderWidth, _borderWidth, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + width / 2), (int)drawPos.Y, _borderWidth, height), new Rectangle(_bg.Width - _borderWidth, _borderWidth, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2 - _borderWidth), (int)(drawPos.Y + height), _borderWidth, _borderWidth), new Rectangle(0, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X - width / 2), (int)(drawPos.Y + height), (int)width, _borderWidth), new Rectangle(_borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
+                _spriteBatch.Draw(_bg, new Rectangle((int)(drawPos.X + width / 2), (int)(drawPos.Y + height), _borderWidth, _borderWidth), new Rectangle(_bg.Width - _borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), c);
 
                 if (i == selectedIndex)
                     _letters2.Draw(_spriteBatch, drawPosition, _menuItems[i], false, true);

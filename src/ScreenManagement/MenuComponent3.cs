@@ -152,12 +152,12 @@ namespace Soccer.ScreenManagement
         /// </summary>
         public override void Draw(GameTime gameTime)
         {
-            // s is the corner tile size cut from the panel texture; i is extra vertical padding,
-            // added twice to the frame height.
-            int s = 43;
+            // borderWidth is the corner tile size cut from the panel texture; heightPad is extra
+            // vertical padding, added twice to the frame height.
+            int borderWidth = 43;
             _calculatedHeight = 0;
             _calculatedWidth = 0;
-            int i = 13;
+            int heightPad = 13;
             int coinTextureWidth = (int)(coinTexture.Width * .6f);
             int spacerWidth = itemText.GetWidth("    ");
             int maxTextWidth = 0;
@@ -171,15 +171,15 @@ namespace Soccer.ScreenManagement
                 string str = arr[0];
                 string level = arr[1];
                 string levelCost = arr[2];
-                int temp = itemText.GetWidth(str);
-                int itemTextHeight2 = itemLevelText.GetWidth(level);
-                int itemTextHeight3 = itemCostText.GetWidth(levelCost);
-                if (temp > maxTextWidth)
-                    maxTextWidth = temp;
-                if (itemTextHeight2 > maxLevelTextWidth)
-                    maxLevelTextWidth = itemTextHeight2;
-                if (itemTextHeight3 > maxCostTextWidth)
-                    maxCostTextWidth = itemTextHeight3;
+                int textWidth = itemText.GetWidth(str);
+                int levelTextWidth = itemLevelText.GetWidth(level);
+                int costTextWidth = itemCostText.GetWidth(levelCost);
+                if (textWidth > maxTextWidth)
+                    maxTextWidth = textWidth;
+                if (levelTextWidth > maxLevelTextWidth)
+                    maxLevelTextWidth = levelTextWidth;
+                if (costTextWidth > maxCostTextWidth)
+                    maxCostTextWidth = costTextWidth;
 
                 _calculatedHeight += itemText.GetHeight() * _verticalSpacing;
             }
@@ -190,62 +190,62 @@ namespace Soccer.ScreenManagement
             {
                 _calculatedWidth -= spacerWidth;
             }
-            // x2 is the frame height and y2 the frame width, despite the letters.
-            int x2 = (int)_calculatedHeight + i * 2;
-            int y2 = (int)_calculatedWidth;
+            int frameHeight = (int)_calculatedHeight + heightPad * 2;
+            int frameWidth = (int)_calculatedWidth;
             Vector2 titleCenter = new Vector2(Resolution.VirtualWidth / 2, (Resolution.VirtualHeight / 2) + _verticalOffset);
 
             Color c = Color.White;
 
             //top row
-            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - y2 / 2 - s, (int)titleCenter.Y - s, s, s), new Rectangle(0, 0, s, s), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - frameWidth / 2 - borderWidth, (int)titleCenter.Y - borderWidth, borderWidth, borderWidth), new Rectangle(0, 0, borderWidth, borderWidth), c);
             // The top edge is split at _titleBarPercent of the width so the middle tile can form
             // the title tab; with .5 both halves span half the width.
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X - Math.Floor(y2 * .5f)), (int)titleCenter.Y - s, (int)(y2 * _titleBarPercent) - s / 2, s), new Rectangle(s / 2, 0, s / 2, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + y2 * .5f - y2 * (1 - _titleBarPercent) - s / 2), (int)titleCenter.Y - s, s, s), new Rectangle(s, 0, s, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(y2 * (.5f - (1 - _titleBarPercent))) + s / 2), (int)titleCenter.Y - s, (int)(Math.Floor(y2 * (1 - _titleBarPercent)) - s / 2), s), new Rectangle(s * 2, 0, s / 2, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(y2 / 2.0f)), (int)titleCenter.Y - s, s, s), new Rectangle(_bg.Width - s, 0, s, s), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X - Math.Floor(frameWidth * .5f)), (int)titleCenter.Y - borderWidth, (int)(frameWidth * _titleBarPercent) - borderWidth / 2, borderWidth), new Rectangle(borderWidth / 2, 0, borderWidth / 2, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + frameWidth * .5f - frameWidth * (1 - _titleBarPercent) - borderWidth / 2), (int)titleCenter.Y - borderWidth, borderWidth, borderWidth), new Rectangle(borderWidth, 0, borderWidth, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(frameWidth * (.5f - (1 - _titleBarPercent))) + borderWidth / 2), (int)titleCenter.Y - borderWidth, (int)(Math.Floor(frameWidth * (1 - _titleBarPercent)) - borderWidth / 2), borderWidth), new Rectangle(borderWidth * 2, 0, borderWidth / 2, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(frameWidth / 2.0f)), (int)titleCenter.Y - borderWidth, borderWidth, borderWidth), new Rectangle(_bg.Width - borderWidth, 0, borderWidth, borderWidth), c);
 
             //middle row
-            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - y2 / 2 - s, (int)titleCenter.Y, s, x2), new Rectangle(0, s, s, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - y2 / 2, (int)titleCenter.Y, y2, x2), new Rectangle(s, s, s, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(y2 / 2.0f)), (int)titleCenter.Y, s, x2), new Rectangle(_bg.Width - s, s, s, s), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - frameWidth / 2 - borderWidth, (int)titleCenter.Y, borderWidth, frameHeight), new Rectangle(0, borderWidth, borderWidth, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - frameWidth / 2, (int)titleCenter.Y, frameWidth, frameHeight), new Rectangle(borderWidth, borderWidth, borderWidth, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(frameWidth / 2.0f)), (int)titleCenter.Y, borderWidth, frameHeight), new Rectangle(_bg.Width - borderWidth, borderWidth, borderWidth, borderWidth), c);
 
             //bottom row
-            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - y2 / 2 - s, (int)titleCenter.Y + x2, s, s), new Rectangle(0, _bg.Height - s, s, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - y2 / 2, (int)titleCenter.Y + x2, y2, s), new Rectangle(s, _bg.Height - s, s, s), c);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(y2 / 2.0f)), (int)titleCenter.Y + x2, s, s), new Rectangle(_bg.Width - s, _bg.Height - s, s, s), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - frameWidth / 2 - borderWidth, (int)titleCenter.Y + frameHeight, borderWidth, borderWidth), new Rectangle(0, _bg.Height - borderWidth, borderWidth, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)titleCenter.X - frameWidth / 2, (int)titleCenter.Y + frameHeight, frameWidth, borderWidth), new Rectangle(borderWidth, _bg.Height - borderWidth, borderWidth, borderWidth), c);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(titleCenter.X + Math.Ceiling(frameWidth / 2.0f)), (int)titleCenter.Y + frameHeight, borderWidth, borderWidth), new Rectangle(_bg.Width - borderWidth, _bg.Height - borderWidth, borderWidth, borderWidth), c);
 
-            _menuTitle.Draw(_spriteBatch, new Vector2((int)(titleCenter.X - y2 / 2 - s / 2), titleCenter.Y - s / 2), _menuTitleText, false, false);
+            _menuTitle.Draw(_spriteBatch, new Vector2((int)(titleCenter.X - frameWidth / 2 - borderWidth / 2), titleCenter.Y - borderWidth / 2), _menuTitleText, false, false);
             // The inner plate covers only the list rows, leaving out the header height and the
             // trailing action rows.
-            float a = _calculatedHeight - itemText.GetHeight() * _verticalSpacing * (1 + _externalItemsCount);
-            int a2 = (int)a + i * 2;
-            int y3 = y2 + 20;
+            float plateContentHeight = _calculatedHeight - itemText.GetHeight() * _verticalSpacing * (1 + _externalItemsCount);
+            int plateHeight = (int)plateContentHeight + heightPad * 2;
+            int plateWidth = frameWidth + 20;
             // The plate is drawn one row lower, then titleCenter is moved back so later positions
             // use the original centre.
-            titleCenter.Y = titleCenter.Y + itemText.GetHeight() * _verticalSpacing - s / 2 / 2;
-            int x3 = 20;
-            Panel.Draw(_spriteBatch, _bgInner, titleCenter, x3, y3, a2, c);
-            titleCenter.Y = titleCenter.Y - itemText.GetHeight() * _verticalSpacing + s / 2 / 2;
+            titleCenter.Y = titleCenter.Y + itemText.GetHeight() * _verticalSpacing - borderWidth / 2 / 2;
+            int plateBorderWidth = 20;
+            Panel.Draw(_spriteBatch, _bgInner, titleCenter, plateBorderWidth, plateWidth, plateHeight, c);
+            titleCenter.Y = titleCenter.Y - itemText.GetHeight() * _verticalSpacing + borderWidth / 2 / 2;
 
           base.Draw(gameTime);
             Vector2 itemPos = new Vector2(
                 Resolution.VirtualWidth / 2 - _calculatedWidth / 2 + _selection.Width / 2,
-                Resolution.VirtualHeight / 2 + _verticalOffset + itemText.GetHeight() * _verticalSpacing / 2 + s / 2 / 2 + i);
+                Resolution.VirtualHeight / 2 + _verticalOffset + itemText.GetHeight() * _verticalSpacing / 2 + borderWidth / 2 / 2 + heightPad);
 
-            for (int x = 0; x < _menuItems.Length; x++)
+            for (int i = 0; i < _menuItems.Length; i++)
             {
-                // A gap of i + 10 separates the first action row from the list rows above it.
-                if (x == _menuItems.Length - _externalItemsCount)
+                // A gap of heightPad + 10 separates the first action row from the list rows above
+                // it.
+                if (i == _menuItems.Length - _externalItemsCount)
                 {
-                    itemPos.Y += i + 10;
+                    itemPos.Y += heightPad + 10;
                 }
-                string[] arr = _menuItems[x].Split(new[] { '|' });
+                string[] arr = _menuItems[i].Split(new[] { '|' });
                 string str = arr[0];
                 // List rows draw name, level and cost; action rows draw only their first field in
                 // the bold font.
-                if (x < _menuItems.Length - _externalItemsCount)
+                if (i < _menuItems.Length - _externalItemsCount)
                 {
                     itemText.Draw(_spriteBatch, itemPos, str, false, false);
 
@@ -279,7 +279,7 @@ namespace Soccer.ScreenManagement
                     _letters2.Draw(_spriteBatch, itemPos, str, false, false);
                 }
 
-                if (x == selectedIndex)
+                if (i == selectedIndex)
                 {
                     _spriteBatch.Draw(
                         _selection,

@@ -170,7 +170,7 @@ namespace Soccer.ScreenManagement
         {
             // Corner and edge size in pixels of the outer frame texture. The frame is drawn as a
             // nine-slice: three rows of corner, edge and centre pieces.
-            int inc = 43;
+            int borderWidth = 43;
 
             _calculatedHeight = 0;
             _calculatedWidth = 0;
@@ -224,60 +224,60 @@ namespace Soccer.ScreenManagement
 
             // The top row is split at the centre into five pieces, so the middle slice of the
             // texture is placed exactly at pos.X.
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - inc), (int)(pos.Y - inc), inc, inc), new Rectangle(0, 0, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y - inc), innerWidth / 2 - inc / 2, inc), new Rectangle(inc / 2, 0, inc / 2, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - inc / 2), (int)(pos.Y - inc), inc, inc), new Rectangle(inc, 0, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + inc / 2), (int)(pos.Y - inc), innerWidth / 2 - inc / 2, inc), new Rectangle(inc * 2, 0, inc / 2, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y - inc), inc, inc), new Rectangle(_bg.Width - inc, 0, inc, inc), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - borderWidth), (int)(pos.Y - borderWidth), borderWidth, borderWidth), new Rectangle(0, 0, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y - borderWidth), innerWidth / 2 - borderWidth / 2, borderWidth), new Rectangle(borderWidth / 2, 0, borderWidth / 2, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - borderWidth / 2), (int)(pos.Y - borderWidth), borderWidth, borderWidth), new Rectangle(borderWidth, 0, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + borderWidth / 2), (int)(pos.Y - borderWidth), innerWidth / 2 - borderWidth / 2, borderWidth), new Rectangle(borderWidth * 2, 0, borderWidth / 2, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y - borderWidth), borderWidth, borderWidth), new Rectangle(_bg.Width - borderWidth, 0, borderWidth, borderWidth), color);
 
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - inc), (int)(pos.Y), inc, innerHeight), new Rectangle(0, inc, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y), innerWidth, innerHeight), new Rectangle(inc, inc, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y), inc, innerHeight), new Rectangle(_bg.Width - inc, inc, inc, inc), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - borderWidth), (int)(pos.Y), borderWidth, innerHeight), new Rectangle(0, borderWidth, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y), innerWidth, innerHeight), new Rectangle(borderWidth, borderWidth, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y), borderWidth, innerHeight), new Rectangle(_bg.Width - borderWidth, borderWidth, borderWidth, borderWidth), color);
 
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - inc), (int)(pos.Y + innerHeight), inc, inc), new Rectangle(0, _bg.Height - inc, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y + innerHeight), innerWidth, inc), new Rectangle(inc, _bg.Height - inc, inc, inc), color);
-            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y + innerHeight), inc, inc), new Rectangle(_bg.Width - inc, _bg.Height - inc, inc, inc), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2 - borderWidth), (int)(pos.Y + innerHeight), borderWidth, borderWidth), new Rectangle(0, _bg.Height - borderWidth, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X - innerWidth / 2), (int)(pos.Y + innerHeight), innerWidth, borderWidth), new Rectangle(borderWidth, _bg.Height - borderWidth, borderWidth, borderWidth), color);
+            _spriteBatch.Draw(_bg, new Rectangle((int)(pos.X + innerWidth / 2), (int)(pos.Y + innerHeight), borderWidth, borderWidth), new Rectangle(_bg.Width - borderWidth, _bg.Height - borderWidth, borderWidth, borderWidth), color);
 
             // The title is drawn on the top strip of the frame, starting half a corner inside its
             // left edge.
-            _menuTitle.Draw(_spriteBatch, new Vector2((int)(pos.X - innerWidth / 2 - inc / 2), pos.Y - inc / 2), _menuTitleText);
+            _menuTitle.Draw(_spriteBatch, new Vector2((int)(pos.X - innerWidth / 2 - borderWidth / 2), pos.Y - borderWidth / 2), _menuTitleText);
 
             // The inner plate leaves out the external items plus one more row of height, so it
             // covers only the regular entries.
-            float calculatedHeight2 = _calculatedHeight - itemText.GetHeight() * _verticalSpacing * (1 + externalItemsCount);
-            int innerHeight2 = (int)calculatedHeight2 + verticalSpaceAdd * 2;
-            int innerWidth2 = (innerWidth + 20);
+            float plateContentHeight = _calculatedHeight - itemText.GetHeight() * _verticalSpacing * (1 + externalItemsCount);
+            int plateHeight = (int)plateContentHeight + verticalSpaceAdd * 2;
+            int plateWidth = (innerWidth + 20);
 
             // Offsets the plate down by one row, minus a quarter corner. The shift is undone after
             // the plate is drawn, so pos stays at the frame origin.
-            pos.Y += itemText.GetHeight() * _verticalSpacing - inc / 2 / 2;
-            int inc2 = 20;
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2 - inc2), (int)(pos.Y - inc2), inc2, inc2), new Rectangle(0, 0, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2), (int)(pos.Y - inc2), innerWidth2, inc2), new Rectangle(inc2, 0, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + innerWidth2 / 2), (int)(pos.Y - inc2), inc2, inc2), new Rectangle(_bgInner.Width - inc2, 0, inc2, inc2), color);
+            pos.Y += itemText.GetHeight() * _verticalSpacing - borderWidth / 2 / 2;
+            int plateBorderWidth = 20;
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2 - plateBorderWidth), (int)(pos.Y - plateBorderWidth), plateBorderWidth, plateBorderWidth), new Rectangle(0, 0, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2), (int)(pos.Y - plateBorderWidth), plateWidth, plateBorderWidth), new Rectangle(plateBorderWidth, 0, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + plateWidth / 2), (int)(pos.Y - plateBorderWidth), plateBorderWidth, plateBorderWidth), new Rectangle(_bgInner.Width - plateBorderWidth, 0, plateBorderWidth, plateBorderWidth), color);
 
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2 - inc2), (int)(pos.Y), inc2, innerHeight2), new Rectangle(0, inc2, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2), (int)(pos.Y), innerWidth2, innerHeight2), new Rectangle(inc2, inc2, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + innerWidth2 / 2), (int)(pos.Y), inc2, innerHeight2), new Rectangle(_bgInner.Width - inc2, inc2, inc2, inc2), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2 - plateBorderWidth), (int)(pos.Y), plateBorderWidth, plateHeight), new Rectangle(0, plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2), (int)(pos.Y), plateWidth, plateHeight), new Rectangle(plateBorderWidth, plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + plateWidth / 2), (int)(pos.Y), plateBorderWidth, plateHeight), new Rectangle(_bgInner.Width - plateBorderWidth, plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
 
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2 - inc2), (int)(pos.Y + innerHeight2), inc2, inc2), new Rectangle(0, _bgInner.Height - inc2, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - innerWidth2 / 2), (int)(pos.Y + innerHeight2), innerWidth2, inc2), new Rectangle(inc2, _bgInner.Height - inc2, inc2, inc2), color);
-            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + innerWidth2 / 2), (int)(pos.Y + innerHeight2), inc2, inc2), new Rectangle(_bgInner.Width - inc2, _bgInner.Height - inc2, inc2, inc2), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2 - plateBorderWidth), (int)(pos.Y + plateHeight), plateBorderWidth, plateBorderWidth), new Rectangle(0, _bgInner.Height - plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X - plateWidth / 2), (int)(pos.Y + plateHeight), plateWidth, plateBorderWidth), new Rectangle(plateBorderWidth, _bgInner.Height - plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
+            _spriteBatch.Draw(_bgInner, new Rectangle((int)(pos.X + plateWidth / 2), (int)(pos.Y + plateHeight), plateBorderWidth, plateBorderWidth), new Rectangle(_bgInner.Width - plateBorderWidth, _bgInner.Height - plateBorderWidth, plateBorderWidth, plateBorderWidth), color);
 
 
-            pos.Y -= itemText.GetHeight() * _verticalSpacing - inc / 2 / 2;
+            pos.Y -= itemText.GetHeight() * _verticalSpacing - borderWidth / 2 / 2;
 
             base.Draw(gameTime);
 
             // tira os textos agrupados
-            Vector2 pos2 = new Vector2((Resolution.VirtualWidth / 2 - _calculatedWidth / 2) + _selection.Width / 2, Resolution.VirtualHeight / 2 + _verticalOffset + itemText.GetHeight() * _verticalSpacing / 2  + inc / 2 / 2 + verticalSpaceAdd);
+            Vector2 itemPos = new Vector2((Resolution.VirtualWidth / 2 - _calculatedWidth / 2) + _selection.Width / 2, Resolution.VirtualHeight / 2 + _verticalOffset + itemText.GetHeight() * _verticalSpacing / 2  + borderWidth / 2 / 2 + verticalSpaceAdd);
             for ( int i = 0 ; i < _menuItems.Length ; i++ )
             {
                 // Extra gap above the first external item, on top of the one added inside the else
                 // branch.
                 if(i == _menuItems.Length - externalItemsCount)
                 {
-                    pos2.Y += verticalSpaceAdd;
+                    itemPos.Y += verticalSpaceAdd;
                 }
 
                 string str = _menuItems[i];
@@ -288,23 +288,23 @@ namespace Soccer.ScreenManagement
 
                 if (i < _menuItems.Length - externalItemsCount)
                 {
-                    itemText.Draw(_spriteBatch, new Vector2(pos2.X,
-                                                            pos2.Y), item);
+                    itemText.Draw(_spriteBatch, new Vector2(itemPos.X,
+                                                            itemPos.Y), item);
 
 
                     // Level and cost are right-aligned inside their columns by adding the column's
                     // spare width.
-                    itemLevelText.Draw(_spriteBatch, new Vector2(pos2.X + maxWidth + (maxLevelWidth - itemLevelText.GetWidth(level, 1.0f)) + gapBetweenItems,
-                                                                pos2.Y), level);; 
+                    itemLevelText.Draw(_spriteBatch, new Vector2(itemPos.X + maxWidth + (maxLevelWidth - itemLevelText.GetWidth(level, 1.0f)) + gapBetweenItems,
+                                                                itemPos.Y), level);; 
                     
-                    itemCostText.Draw(_spriteBatch, new Vector2(pos2.X + maxWidth + maxLevelWidth + (maxCostWidth - itemCostText.GetWidth(cost, 1.0f)) + gapBetweenItems * 2,
-                                                                pos2.Y), cost); 
+                    itemCostText.Draw(_spriteBatch, new Vector2(itemPos.X + maxWidth + maxLevelWidth + (maxCostWidth - itemCostText.GetWidth(cost, 1.0f)) + gapBetweenItems * 2,
+                                                                itemPos.Y), cost); 
                 
                     // The coin shows only when there is a cost and the menu is not locked.
                     if (!string.IsNullOrEmpty(split[2]) && !_locked)
                     {
-                        _spriteBatch.Draw(coinTexture, new Vector2(pos2.X + maxWidth + maxLevelWidth + maxCostWidth + coinTextureWidth / 2 + gapBetweenItems * 2,
-                                                                   pos2.Y),
+                        _spriteBatch.Draw(coinTexture, new Vector2(itemPos.X + maxWidth + maxLevelWidth + maxCostWidth + coinTextureWidth / 2 + gapBetweenItems * 2,
+                                                                   itemPos.Y),
                                                        null,
                                                        null,
                                                        new Vector2(coinTexture.Width / 2, coinTexture.Height / 2),
@@ -316,22 +316,22 @@ namespace Soccer.ScreenManagement
                     }
                 } else
                 {
-                    pos2.Y += verticalSpaceAdd;
+                    itemPos.Y += verticalSpaceAdd;
 
                     // Draws the external item twice, the first time offset by one pixel left and
                     // down in white, giving a shadow behind the second draw.
-                    _letters2.Draw(_spriteBatch, new Vector2(pos2.X - 1.0f,
-                                                        pos2.Y + 1.0f), item, false, false, Color.White);
-                    _letters2.Draw(_spriteBatch, new Vector2(pos2.X,
-                                                        pos2.Y), item);
+                    _letters2.Draw(_spriteBatch, new Vector2(itemPos.X - 1.0f,
+                                                        itemPos.Y + 1.0f), item, false, false, Color.White);
+                    _letters2.Draw(_spriteBatch, new Vector2(itemPos.X,
+                                                        itemPos.Y), item);
                 }
 
                 if (i == selectedIndex)
                 {
                     // The selection dot sits left of the row and moves sideways by an oscillation
                     // supplied by _rand.
-                    _spriteBatch.Draw(_selection, new Vector2(pos2.X - _selection.Width + _rand.GetOscillation(3f, 2f),
-                                                              pos2.Y), 
+                    _spriteBatch.Draw(_selection, new Vector2(itemPos.X - _selection.Width + _rand.GetOscillation(3f, 2f),
+                                                              itemPos.Y), 
                                                   null, 
                                                   null,
                                                   new Vector2(_selection.Width / 2, _selection.Height / 2));
@@ -339,7 +339,7 @@ namespace Soccer.ScreenManagement
 
                 // The row step matches the per-entry height used in the measuring pass, so the
                 // text and the frame stay aligned.
-                pos2.Y += itemText.GetHeight() * _verticalSpacing;
+                itemPos.Y += itemText.GetHeight() * _verticalSpacing;
             }
         }
     }

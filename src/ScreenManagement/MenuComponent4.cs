@@ -167,10 +167,10 @@ namespace Soccer.ScreenManagement
                 // Every entry, including the back option, needs at least two '|' separators.
                 // Otherwise p[1] or p[2] is out of range, both here and in the drawing loop.
                 string[] p = currItem.Split('|');
-                string passed = p[0];
+                string name = p[0];
                 string itemLvlText = p[1];
                 string itemCstText = p[2];
-                int tw = itemText.GetWidth(passed, 1);
+                int tw = itemText.GetWidth(name, 1);
                 int lw = itemLevelText.GetWidth(itemLvlText);
                 int cw = itemCostText.GetWidth(itemCstText);
 
@@ -285,7 +285,7 @@ namespace Soccer.ScreenManagement
             base.Draw(gameTime);
 
             // my new magic number...
-            Vector2 _create = new Vector2(Resolution.VirtualWidth / 2 - (_calculatedWidth / 2) + (_selection.Width / 2), Resolution.VirtualHeight / 2 + _verticalOffset  + (itemText.GetHeight() * _verticalSpacing / 2) + (borderWidth / 2) / 2 + heightPad);
+            Vector2 itemPos = new Vector2(Resolution.VirtualWidth / 2 - (_calculatedWidth / 2) + (_selection.Width / 2), Resolution.VirtualHeight / 2 + _verticalOffset  + (itemText.GetHeight() * _verticalSpacing / 2) + (borderWidth / 2) / 2 + heightPad);
 
             // The text starts at the left edge of the content, half a dot width in. It sits below
             // the top by half a line, 10 pixels (43 / 2 / 2 with integer division), and the
@@ -293,7 +293,7 @@ namespace Soccer.ScreenManagement
             for (int i = 0; i < _menuItems.Length; i++)
             {
                 string[] p = _menuItems[i].Split('|');
-                string passed = p[0];
+                string name = p[0];
 
                 // If the item is the back option, draw it differently
                 if (i == _menuItems.Length - 1)
@@ -301,11 +301,11 @@ namespace Soccer.ScreenManagement
 
                     // The back option is pushed 23 pixels below the regular entries (pad plus 10)
                     // to separate it.
-                    _create.Y += heightPad + 10;
+                    itemPos.Y += heightPad + 10;
                     // Drawn one pixel left and one pixel down in white before the main text, so it
                     // acts as a shadow.
-                    _letters2.Draw(_spriteBatch, new Vector2(_create.X - 1, _create.Y + 1), passed, false, false, Color.White);
-                    _letters2.Draw(_spriteBatch, _create, passed);
+                    _letters2.Draw(_spriteBatch, new Vector2(itemPos.X - 1, itemPos.Y + 1), name, false, false, Color.White);
+                    _letters2.Draw(_spriteBatch, itemPos, name);
 
                     // is item selected?
                     if (i == selectedIndex)
@@ -313,25 +313,25 @@ namespace Soccer.ScreenManagement
                         // The dot's origin is its centre, so it sits one dot width left of the
                         // text on the current line. Its X sways by the oscillation value each
                         // frame.
-                        _spriteBatch.Draw(_selection, new Vector2(_create.X - _selection.Width + _rand.GetOscillation(3, 2), _create.Y), null, null, new Vector2(_selection.Width / 2, _selection.Height / 2), 0, null, null, SpriteEffects.None, 0);
+                        _spriteBatch.Draw(_selection, new Vector2(itemPos.X - _selection.Width + _rand.GetOscillation(3, 2), itemPos.Y), null, null, new Vector2(_selection.Width / 2, _selection.Height / 2), 0, null, null, SpriteEffects.None, 0);
                     }
                 }
                 else
                 {
-                    itemText.Draw(_spriteBatch, _create, passed);
-                    string l = p[1];
-                    if (!string.IsNullOrEmpty(l) )
+                    itemText.Draw(_spriteBatch, itemPos, name);
+                    string level = p[1];
+                    if (!string.IsNullOrEmpty(level) )
                     {
-                        // Each optional line advances _create.Y first, so the dot later marks the
+                        // Each optional line advances itemPos.Y first, so the dot later marks the
                         // last line drawn for the entry.
-                        _create.Y += _verticalSpacing * itemText.GetHeight();
-                        itemLevelText.Draw(_spriteBatch, new Vector2(_create.X, _create.Y), l);
+                        itemPos.Y += _verticalSpacing * itemText.GetHeight();
+                        itemLevelText.Draw(_spriteBatch, new Vector2(itemPos.X, itemPos.Y), level);
                     }
-                    string c = p[2];
-                    if ( !string.IsNullOrEmpty(c))
+                    string cost = p[2];
+                    if ( !string.IsNullOrEmpty(cost))
                     {
-                        _create.Y += _verticalSpacing * itemText.GetHeight();
-                        itemCostText.Draw(_spriteBatch, new Vector2(_create.X, _create.Y), c);
+                        itemPos.Y += _verticalSpacing * itemText.GetHeight();
+                        itemCostText.Draw(_spriteBatch, new Vector2(itemPos.X, itemPos.Y), cost);
                     }
 
                     // is item selected?
@@ -339,21 +339,21 @@ namespace Soccer.ScreenManagement
                     {
                         // Drawn after the level and cost lines, so the dot aligns with the bottom
                         // line of a multi-line entry.
-                        _spriteBatch.Draw(_selection, new Vector2(_create.X - _selection.Width + _rand.GetOscillation(3, 2), _create.Y), null, null, new Vector2(_selection.Width / 2, _selection.Height / 2), 0, null, null, SpriteEffects.None, 0);
+                        _spriteBatch.Draw(_selection, new Vector2(itemPos.X - _selection.Width + _rand.GetOscillation(3, 2), itemPos.Y), null, null, new Vector2(_selection.Width / 2, _selection.Height / 2), 0, null, null, SpriteEffects.None, 0);
                     }
 
                     // Adds a gap after an entry that has a level line. This is skipped for the
                     // entry just before the back option, and whenever there are two or fewer
                     // entries.
-                    if (_menuItems.Length > 2 && i != _menuItems.Length - 2 && (!string.IsNullOrEmpty(l)))
+                    if (_menuItems.Length > 2 && i != _menuItems.Length - 2 && (!string.IsNullOrEmpty(level)))
                     {
-                        _create.Y += _verticalSpacing * itemText.GetHeight();
+                        itemPos.Y += _verticalSpacing * itemText.GetHeight();
                     }
                 }
 
                 // Every entry advances at least one line, whether or not it has level or cost
                 // text.
-                _create.Y += _verticalSpacing * itemText.GetHeight();
+                itemPos.Y += _verticalSpacing * itemText.GetHeight();
             }
         }
     }

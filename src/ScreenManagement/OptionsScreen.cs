@@ -72,11 +72,11 @@ namespace Soccer.ScreenManagement
         public override void Draw(GameTime gameTime)
         {
 
-            Vector2 screenSize = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
+            Vector2 screenCenter = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
 
             _backgroundGalaxy.Draw(spriteBatch);
             _backgroundDebris.Draw(spriteBatch);
-            _letters.Draw(spriteBatch, new Vector2(screenSize.X, 180), "Options", true);
+            _letters.Draw(spriteBatch, new Vector2(screenCenter.X, 180), "Options", true);
 
             base.Draw(gameTime);
         }

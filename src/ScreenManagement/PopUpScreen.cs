@@ -17,7 +17,7 @@ namespace Soccer.ScreenManagement
     /// </summary>
     class PopUpScreen : GameScreen
     {
-        private int _s = 20;//width of the borders on the pop-up
+        private int _borderWidth = 20;//width of the borders on the pop-up
 
         /// <summary>
         /// Gets the screen that is "beneath" this one on the screen stack.
@@ -93,10 +93,10 @@ namespace Soccer.ScreenManagement
 
             // Frame time scaled to 60 fps units, so the easing speed is the same at any frame
             // rate.
-            float a = (float)gameTime.ElapsedGameTime.TotalSeconds*60;
+            float timeScale = (float)gameTime.ElapsedGameTime.TotalSeconds*60;
             // Each frame removes 20% of the remaining offset per 60 fps frame (6/30), an
             // exponential ease that only stops at zero through the Max clamp.
-            transitionOffset = Math.Max(transitionOffset - 6 * a * (transitionOffset / MAX_TRANSITION_OFFSET), 0);
+            transitionOffset = Math.Max(transitionOffset - 6 * timeScale * (transitionOffset / MAX_TRANSITION_OFFSET), 0);
 
             base.Update(gameTime);
         }
@@ -130,7 +130,7 @@ namespace Soccer.ScreenManagement
             Vector2 center = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2 - height / 2 + transitionOffset - initialVerticalOffset);
 
             // Opacity rises from 0 to 1 as the offset falls from 30 to 0.
-            Color level1 = Color.White * ((MAX_TRANSITION_OFFSET - transitionOffset) / MAX_TRANSITION_OFFSET);
+            Color color = Color.White * ((MAX_TRANSITION_OFFSET - transitionOffset) / MAX_TRANSITION_OFFSET);
 
             if (_backDrop)
             {
@@ -141,35 +141,35 @@ namespace Soccer.ScreenManagement
                     new Rectangle(_bg.Width / 2, 3, 1, 1), new Color(63, 124, 182) * 0.5f);
             }
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X - width / 2 - _s), (int)(center.Y - _s), _s, _s),
-                new Rectangle(0, 0, _s, _s), level1);
+                new Rectangle((int)(center.X - width / 2 - _borderWidth), (int)(center.Y - _borderWidth), _borderWidth, _borderWidth),
+                new Rectangle(0, 0, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X - width / 2), (int)(center.Y - _s), width, _s),
-                new Rectangle(_s, 0, _s, _s), level1);
+                new Rectangle((int)(center.X - width / 2), (int)(center.Y - _borderWidth), width, _borderWidth),
+                new Rectangle(_borderWidth, 0, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X + width / 2), (int)(center.Y - _s), _s, _s),
-                new Rectangle((int)(_bg.Width - _s), 0, _s, _s), level1);
+                new Rectangle((int)(center.X + width / 2), (int)(center.Y - _borderWidth), _borderWidth, _borderWidth),
+                new Rectangle((int)(_bg.Width - _borderWidth), 0, _borderWidth, _borderWidth), color);
 
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X - width / 2 - _s), (int)center.Y, _s, height),
-                new Rectangle(0, _s, _s, _s), level1);
+                new Rectangle((int)(center.X - width / 2 - _borderWidth), (int)center.Y, _borderWidth, height),
+                new Rectangle(0, _borderWidth, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)center.Y, width, height),
-                new Rectangle(_s, _s, _s, _s), level1);
+                new Rectangle(_borderWidth, _borderWidth, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X + width / 2), (int)center.Y, _s, height),
-                new Rectangle((int)(_bg.Width - _s), _s, _s, _s), level1);
+                new Rectangle((int)(center.X + width / 2), (int)center.Y, _borderWidth, height),
+                new Rectangle((int)(_bg.Width - _borderWidth), _borderWidth, _borderWidth, _borderWidth), color);
 
 
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X - width / 2 - _s), (int)(center.Y + height), _s, _s),
-                new Rectangle(0, (int)(_bg.Height - _s), _s, _s), level1);
+                new Rectangle((int)(center.X - width / 2 - _borderWidth), (int)(center.Y + height), _borderWidth, _borderWidth),
+                new Rectangle(0, (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X - width / 2), (int)(center.Y + height), width, _s),
-                new Rectangle(_s, (int)(_bg.Height - _s), _s, _s), level1);
+                new Rectangle((int)(center.X - width / 2), (int)(center.Y + height), width, _borderWidth),
+                new Rectangle(_borderWidth, (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
-                new Rectangle((int)(center.X + width / 2), (int)(center.Y + height), _s, _s),
-                new Rectangle((int)(_bg.Width - _s), (int)(_bg.Height - _s), _s, _s), level1);
+                new Rectangle((int)(center.X + width / 2), (int)(center.Y + height), _borderWidth, _borderWidth),
+                new Rectangle((int)(_bg.Width - _borderWidth), (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
 
 
             Vector2 pos = new Vector2(center.X, center.Y + _letters2.GetHeight() * scale / 2 + headerGap);

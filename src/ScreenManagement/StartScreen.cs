@@ -52,15 +52,15 @@ namespace Soccer.ScreenManagement
         public override void Draw(GameTime gameTime)
         {
 
-            Vector2 screenSize = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
+            Vector2 screenCenter = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
 
             _backgroundGalaxy.Draw(spriteBatch);
             _backgroundDebris.Draw(spriteBatch);
 
             // h is advanced before each draw, so the title lines land at y 190 and 310.
             int h = 10 + 60;
-            _letters.Draw(spriteBatch, new Vector2(screenSize.X, h += 120), "String", true);
-            _letters.Draw(spriteBatch, new Vector2(screenSize.X, h += 120), "Soccer", true);
+            _letters.Draw(spriteBatch, new Vector2(screenCenter.X, h += 120), "String", true);
+            _letters.Draw(spriteBatch, new Vector2(screenCenter.X, h += 120), "Soccer", true);
 
 
             base.Draw(gameTime);
