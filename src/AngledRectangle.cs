@@ -61,10 +61,10 @@ namespace Soccer
                 // angle 0 this gives (Left, 2*Center.Y - Top), which equals Bottom only for an
                 // even Height: Y 0 and Height 5 give 4. Results are truncated toward zero to whole
                 // pixels.
-                double x = ((_rectangle.Left - _rectangle.Center.X) * Math.Cos(-(double)Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Sin(-(double)Angle)) + _rectangle.Center.X;
-                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Cos(-(double)Angle) - (_rectangle.Left - _rectangle.Center.X) * Math.Sin(-(double)Angle) + _rectangle.Center.Y;
+                double x = ((_rectangle.Left - _rectangle.Center.X) * Math.Cos(-Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Sin(-Angle)) + _rectangle.Center.X;
+                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Cos(-Angle) - (_rectangle.Left - _rectangle.Center.X) * Math.Sin(-Angle) + _rectangle.Center.Y;
 
-                return new Vector2((float)(int)x, (float)(int)y);
+                return new Vector2((int)x, (int)y);
             }
         }
 
@@ -72,10 +72,10 @@ namespace Soccer
         {
             get
             {
-                double x = ((_rectangle.Right - _rectangle.Center.X) * Math.Cos(-(double)Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Sin(-(double)Angle)) + _rectangle.Center.X;
-                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Cos(-(double)Angle) - (_rectangle.Right - _rectangle.Center.X) * Math.Sin(-(double)Angle) + _rectangle.Center.Y;
+                double x = ((_rectangle.Right - _rectangle.Center.X) * Math.Cos(-Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Sin(-Angle)) + _rectangle.Center.X;
+                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Top)) * Math.Cos(-Angle) - (_rectangle.Right - _rectangle.Center.X) * Math.Sin(-Angle) + _rectangle.Center.Y;
 
-                return new Vector2((float)(int)x, (float)(int)y);
+                return new Vector2((int)x, (int)y);
             }
         }
 
@@ -84,10 +84,10 @@ namespace Soccer
             get
             {
                 // Same rotation using Bottom, so at angle 0 this lands on the top edge.
-                double x = ((_rectangle.Left - _rectangle.Center.X) * Math.Cos(-(double)Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Sin(-(double)Angle)) + _rectangle.Center.X;
-                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Cos(-(double)Angle) - (_rectangle.Left - _rectangle.Center.X) * Math.Sin(-(double)Angle) + _rectangle.Center.Y;
+                double x = ((_rectangle.Left - _rectangle.Center.X) * Math.Cos(-Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Sin(-Angle)) + _rectangle.Center.X;
+                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Cos(-Angle) - (_rectangle.Left - _rectangle.Center.X) * Math.Sin(-Angle) + _rectangle.Center.Y;
 
-                return new Vector2((float)(int)x, (float)(int)y);
+                return new Vector2((int)x, (int)y);
             }
         }
 
@@ -95,10 +95,10 @@ namespace Soccer
         {
             get
             {
-                double x = ((_rectangle.Right - _rectangle.Center.X) * Math.Cos(-(double)Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Sin(-(double)Angle)) + _rectangle.Center.X;
-                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Cos(-(double)Angle) - (_rectangle.Right - _rectangle.Center.X) * Math.Sin(-(double)Angle) + _rectangle.Center.Y;
+                double x = ((_rectangle.Right - _rectangle.Center.X) * Math.Cos(-Angle) - (-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Sin(-Angle)) + _rectangle.Center.X;
+                double y = -(-(_rectangle.Center.Y) - -(_rectangle.Bottom)) * Math.Cos(-Angle) - (_rectangle.Right - _rectangle.Center.X) * Math.Sin(-Angle) + _rectangle.Center.Y;
 
-                return new Vector2((float)(int)x, (float)(int)y);
+                return new Vector2((int)x, (int)y);
             }
         }
 

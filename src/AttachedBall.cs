@@ -191,8 +191,8 @@ namespace Soccer
             }
 
             foreach (var spring in springs)
-                Level.Brush.DrawLine(spriteBatch, new Vector2(spring.Node1.CenterPosition.X, spring.Node1.CenterPosition.Y),
-                    new Vector2(spring.Node2.CenterPosition.X, spring.Node2.CenterPosition.Y), ropecolor,
+                Level.Brush.DrawLine(spriteBatch, spring.Node1.CenterPosition,
+                    spring.Node2.CenterPosition, ropecolor,
                     thickness, 0);
 
             spriteBatch.Draw(_textureDefault, BallNode.CenterPosition -

@@ -26,7 +26,7 @@ namespace Soccer
       for (int i = 0; i < totalObjects; i++)
       {
         // Shares one random generator so the objects don't all get the same seed.
-        obj = new DrawableObject(new Vector2((float)(0 + (MathHelperExt.Rand.NextDouble() * (double)Resolution.VirtualWidth)), (float)(0 + (MathHelperExt.Rand.NextDouble() * (double)Resolution.VirtualHeight))), MathHelperExt.Rand);
+        obj = new DrawableObject(new Vector2((float)(0 + (MathHelperExt.Rand.NextDouble() * Resolution.VirtualWidth)), (float)(0 + (MathHelperExt.Rand.NextDouble() * Resolution.VirtualHeight))), MathHelperExt.Rand);
         obj.LoadContent(Content);
         objs.Add(obj);
       }

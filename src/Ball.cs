@@ -443,7 +443,7 @@ namespace Soccer
             InGoalParticles.Draw(spriteBatch);
 
             // The sprite is drawn around its centre so the rotation spins it in place.
-            spriteBatch.Draw(_textureDefault, new Vector2(BallNode.CenterPosition.X, BallNode.CenterPosition.Y),
+            spriteBatch.Draw(_textureDefault, BallNode.CenterPosition,
                             null,
                             null, new Vector2(_textureDefault.Width / 2, _textureDefault.Height / 2),
                             Rotation,

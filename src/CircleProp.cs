@@ -108,8 +108,7 @@ namespace Soccer
         {
             spriteBatch.Draw(
                 _textureDefault,
-                new Microsoft.Xna.Framework.Vector2(BallNode.CenterPosition.X,
-                BallNode.CenterPosition.Y),
+                BallNode.CenterPosition,
                 null,
                 null,
                 new Microsoft.Xna.Framework.Vector2(_textureDefault.Width / 2, _textureDefault.Height / 2),

@@ -115,11 +115,9 @@ namespace Soccer
             }
 
             //rotation
-            float timeMultiplier = (float)gameTime.ElapsedGameTime.TotalSeconds;
             _rot += _rotSpeed * 2f * _rotDir * (float)(gameTime.ElapsedGameTime.TotalSeconds * 60);
-            float radianCircle = MathHelper.TwoPi;
             // C# remainder keeps the sign, so a negative spin stays within (-2π, 0].
-            _rot %= radianCircle;
+            _rot %= MathHelper.TwoPi;
         }
 
         public void Draw(SpriteBatch spriteBatch)

@@ -16,13 +16,12 @@ namespace Soccer
       var halfWidth = rect.Width / 2f;
       var halfHeight = rect.Height / 2f;
       var circleRadius = circle.Radius;
-      var circleRadius2 = circle.Radius;
       var rectCenter = rect.Center;
       var circleCenter = circle.Center;
       var distanceX = rectCenter.X - circleCenter.X;
       var distanceY = rectCenter.Y - circleCenter.Y;
       var minDistanceX = halfWidth + circleRadius;
-      var minDistanceY = halfHeight + circleRadius2;
+      var minDistanceY = halfHeight + circleRadius;
 
       // Touching exactly counts as no overlap and gives zero.
       if (Math.Abs(distanceX) >= minDistanceX || Math.Abs(distanceY) >= minDistanceY) return Vector2.Zero;
@@ -39,16 +38,15 @@ namespace Soccer
     /// </summary>
     public static Vector2 GetIntersectionDepth(this Circle circle, AngledRectangle rect)
     {
-      var radius1 = circle.Radius;
-      var radius2 = circle.Radius;
-      var halfWidth2 = rect.Width / 2f;
-      var halfHeight2 = rect.Height / 2f;
-      var center1 = circle.Center;
-      var center2 = rect.Center;
-      var distanceX = center1.X - center2.X;
-      var distanceY = center1.Y - center2.Y;
-      var minDistanceX = radius1 + halfWidth2;
-      var minDistanceY = radius2 + halfHeight2;
+      var radius = circle.Radius;
+      var halfWidth = rect.Width / 2f;
+      var halfHeight = rect.Height / 2f;
+      var circleCenter = circle.Center;
+      var rectCenter = rect.Center;
+      var distanceX = circleCenter.X - rectCenter.X;
+      var distanceY = circleCenter.Y - rectCenter.Y;
+      var minDistanceX = radius + halfWidth;
+      var minDistanceY = radius + halfHeight;
 
       if (Math.Abs(distanceX) >= minDistanceX || Math.Abs(distanceY) >= minDistanceY) return Vector2.Zero;
 

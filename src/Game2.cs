@@ -97,9 +97,9 @@ namespace Soccer
             Resolution.SetResolution(h, false);
 
             // Applies master volume levels
-            MediaPlayer.Volume = ((float)_gameSave.MusicVolume / 10.0f);
+            MediaPlayer.Volume = (_gameSave.MusicVolume / 10.0f);
             MediaPlayer.IsRepeating = true; // loops the backing track
-            SoundEffect.MasterVolume = ((float)_gameSave.SfxVolume / 10.0f);
+            SoundEffect.MasterVolume = (_gameSave.SfxVolume / 10.0f);
         }
         #region Screen Navigation
         /// <summary>
@@ -665,12 +665,12 @@ namespace Soccer
                     // Volumes are whole steps from 0 to 10 and are mapped to the 0.0 to 1.0 range
                     // of the audio API. For example, 7 becomes 0.7.
                     _gameSave.MusicVolume = MathHelper.Clamp(_gameSave.MusicVolume - 1, 0, 10);
-                    MediaPlayer.Volume = ((float)_gameSave.MusicVolume / 10.0f);
+                    MediaPlayer.Volume = (_gameSave.MusicVolume / 10.0f);
                 }
                 if (optionsScreen.SelectedIndex == 3) // SFX volume
                 {
                     _gameSave.SfxVolume = MathHelper.Clamp(_gameSave.SfxVolume - 1, 0, 10);
-                    SoundEffect.MasterVolume = ((float)_gameSave.SfxVolume / 10.0f);
+                    SoundEffect.MasterVolume = (_gameSave.SfxVolume / 10.0f);
                 }
             }
             // Controls Right inputs
@@ -685,12 +685,12 @@ namespace Soccer
                 if (optionsScreen.SelectedIndex == 2) // Music volume
                 {
                     _gameSave.MusicVolume = MathHelper.Clamp(_gameSave.MusicVolume + 1, 0, 10);
-                    MediaPlayer.Volume = ((float)_gameSave.MusicVolume / 10.0f);
+                    MediaPlayer.Volume = (_gameSave.MusicVolume / 10.0f);
                 }
                 if (optionsScreen.SelectedIndex == 3) // SFX volume
                 {
                     _gameSave.SfxVolume = MathHelper.Clamp(_gameSave.SfxVolume + 1, 0, 10);
-                    SoundEffect.MasterVolume = ((float)_gameSave.SfxVolume / 10.0f);
+                    SoundEffect.MasterVolume = (_gameSave.SfxVolume / 10.0f);
                 }
             }
 

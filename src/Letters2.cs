@@ -92,9 +92,7 @@ namespace Soccer
 
         public void LoadContent(ContentManager Content)
         {
-            string _tempCharSet = _defaultCharacterSet;
-
-            foreach (char character in _tempCharSet)
+            foreach (char character in _defaultCharacterSet)
             {
                 Texture2D tempTexture = Content.Load<Texture2D>("all-assets/fonts/" + _fontName + "/" + character);
                 _fontTextures.Add(character, tempTexture);

@@ -199,11 +199,11 @@ namespace Soccer
             }
             int goalWidth = 200;
             _leftGoal = new RectangleProp2(this,
-             new Vector2((int)(goalWidth / 2), 0),
+             new Vector2(goalWidth / 2, 0),
              new Vector2(goalWidth, Resolution.VirtualHeight), goalColor, 0f);
 
             _rightGoal = new RectangleProp2(this,
-             new Vector2(Resolution.VirtualWidth - (int)(goalWidth / 2), 0),
+             new Vector2(Resolution.VirtualWidth - goalWidth / 2, 0),
              new Vector2(goalWidth, Resolution.VirtualHeight), goalColor, 0f);
             _levelBg = new LevelBackground(this);
         }

@@ -176,10 +176,10 @@ namespace Soccer
 
             // Tiles needed from the centre to one screen edge, rounded up so the edge is covered.
             // For a 1280-wide screen and 64-wide tiles: 640 / 64 = 10. The halving is integer
-            // division done before the float cast. Both counts use grassOnField's size, whatever
-            // surface the level uses.
-            double fillWidth = Math.Ceiling(Resolution.VirtualWidth / 2 / (float)grassOnField.Width);
-            double fillHeight = Math.Ceiling(Resolution.VirtualHeight / 2 / (float)grassOnField.Height);
+            // division done before dividing by the tile size. Both counts use grassOnField's size,
+            // whatever surface the level uses.
+            double fillWidth = Math.Ceiling(Resolution.VirtualWidth / 2 / grassOnField.Width);
+            double fillHeight = Math.Ceiling(Resolution.VirtualHeight / 2 / grassOnField.Height);
 
             // Levels 0 and 1 share this layout and differ only in the field tile: level 0 uses
             // grassOnField, level 1 uses fieldBlue.

@@ -41,7 +41,7 @@ namespace Soccer
 
       // Resets to 0, not by subtracting 2π, so the overshoot is lost and there is a small jump
       // each cycle.
-      if (_incrementor > 2 * MathHelper.Pi)
+      if (_incrementor > MathHelper.TwoPi)
       {
         _incrementor = 0;
       }

@@ -139,13 +139,13 @@ namespace Soccer
             // is discarded here.
             vectors.Clear();
 
-            vectors.Add(new Vector2(angledRect.LowerLeft.X, angledRect.LowerLeft.Y));
-            vectors.Add(new Vector2(angledRect.LowerRight.X, angledRect.LowerRight.Y));
-            vectors.Add(new Vector2(angledRect.UpperRight.X, angledRect.UpperRight.Y));
-            vectors.Add(new Vector2(angledRect.UpperLeft.X, angledRect.UpperLeft.Y));
+            vectors.Add(angledRect.LowerLeft);
+            vectors.Add(angledRect.LowerRight);
+            vectors.Add(angledRect.UpperRight);
+            vectors.Add(angledRect.UpperLeft);
             // Repeats the first corner so the loop also draws the closing edge. Four corners give
             // five points and four segments.
-            vectors.Add(new Vector2(angledRect.LowerLeft.X, angledRect.LowerLeft.Y));
+            vectors.Add(angledRect.LowerLeft);
 
             for (var i = 1; i < vectors.Count; i++)
             {
@@ -220,7 +220,7 @@ namespace Soccer
         {
             vectors.Clear();
 
-            var max = 2.0f * (float)Math.PI;
+            var max = MathHelper.TwoPi;
             var step = max / sides;
 
             // Float accumulation of theta can produce one extra point close to 2*pi. That point
@@ -238,7 +238,7 @@ namespace Soccer
 
             vectors.Clear();
 
-            var max = 2.0f * (float)Math.PI;
+            var max = MathHelper.TwoPi;
             var step = max / sides;
 
             for (var theta = 0.0f; theta < max; theta += step)

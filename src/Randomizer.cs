@@ -26,7 +26,7 @@ namespace Soccer
             this._includeSlowmo = includeSlowmo;
             // A random starting phase in [0, 2π) keeps separate instances from oscillating in
             // step.
-            _incrementor = (float)(this.Random.NextDouble() * MathHelper.Pi * 2);
+            _incrementor = (float)(this.Random.NextDouble() * MathHelper.TwoPi);
         }
 
 

@@ -27,7 +27,7 @@ namespace Soccer
         { get { return _height; } }
 
         public static float VirtualAspectRatio
-        { get { return (float)_vWidth / (float)_vHeight; } }
+        { get { return (float)_vWidth / _vHeight; } }
 
         /// <summary>
         /// Rebuilt lazily from the current viewport height, so it should be fetched after BeginDraw

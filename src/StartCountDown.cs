@@ -77,7 +77,7 @@ namespace Soccer
             {
                 case CDState.Three:
                     _letters.Draw(spriteBatch, 
-                        new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y),
+                        screenCenterVec,
                         "Three",
                         false,
                         false,
@@ -86,7 +86,7 @@ namespace Soccer
                     break;
                 case CDState.Two:
                     _letters.Draw(spriteBatch, 
-                        new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y), 
+                        screenCenterVec, 
                         "Two", 
                         false,
                         false,
@@ -95,7 +95,7 @@ namespace Soccer
                     break;
                 case CDState.One:
                     _letters.Draw(spriteBatch, 
-                        new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y), 
+                        screenCenterVec, 
                         "One", 
                         false,
                         false,
@@ -108,7 +108,7 @@ namespace Soccer
                     if(_timer > 0.2)
                     {
                         _letters.Draw(spriteBatch, 
-                            new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y), 
+                            screenCenterVec, 
                             "Go", 
                             false,
                             false,
@@ -118,7 +118,7 @@ namespace Soccer
                     else
                     {
                         _letters.Draw(spriteBatch,
-                            new Microsoft.Xna.Framework.Vector2(screenCenterVec.X, screenCenterVec.Y),
+                            screenCenterVec,
                             "Go",
                             false,
                             false,

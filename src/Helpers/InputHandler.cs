@@ -201,9 +201,9 @@ namespace Soccer.Helpers
 
             // Thumbstick events fire every poll, even when the stick rests at zero.
             Vector2 left = _gamePadStatesCurrent[slot].ThumbSticks.Left;
-            onLeftThumbStick(playerIndex, new Vector2(left.X, left.Y));
+            onLeftThumbStick(playerIndex, left);
             Vector2 right = _gamePadStatesCurrent[slot].ThumbSticks.Right;
-            onRightThumbStick(playerIndex, new Vector2(right.X, right.Y));
+            onRightThumbStick(playerIndex, right);
 
             foreach (KeyValuePair<InputActions, Buttons> binding in _gamePadBindings)
             {

@@ -35,7 +35,7 @@ namespace Soccer.Helpers
 		/// axes and counterclockwise on a Y-down screen.
 		/// </summary>
 		public static Vector2 RotateVector(this Vector2 pos, Vector2 center, float angle) {
-			return new Vector2((float)((Math.Cos((double)(-angle)) * (pos.X - center.X)) - (Math.Sin((double)(-angle)) * (pos.Y - center.Y)) + center.X), (float)((Math.Sin((double)(-angle)) * (pos.X - center.X)) + (Math.Cos((double)(-angle)) * (pos.Y - center.Y)) + center.Y));
+			return new Vector2((float)((Math.Cos(-angle) * (pos.X - center.X)) - (Math.Sin(-angle) * (pos.Y - center.Y)) + center.X), (float)((Math.Sin(-angle) * (pos.X - center.X)) + (Math.Cos(-angle) * (pos.Y - center.Y)) + center.Y));
 		}
 
 		/// <summary>

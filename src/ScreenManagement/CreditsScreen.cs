@@ -38,7 +38,7 @@ namespace Soccer.ScreenManagement
             _backgroundDebris.LoadContent(game.Content);
 
             _letters = new Letters2("TappyPlane-Yellow",
-           Color.White, 0, .96f / (float)1.38, true, true, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
+           Color.White, 0, .96f / 1.38f, true, true, "ABCDEFGHIJKLMNOPQRSTUVWXYZ");
             _letters.LoadContent(game.Content);
         }
 

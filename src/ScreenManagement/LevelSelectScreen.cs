@@ -118,7 +118,7 @@ namespace Soccer.ScreenManagement
         public override void Draw(GameTime gameTime)
         {
             // The centre is raised 30 units so the planet row sits above the menu.
-            Vector2 screenCenter = new Vector2((float)(Resolution.VirtualWidth / 2), (float)(Resolution.VirtualHeight / 2 - 30));
+            Vector2 screenCenter = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2 - 30);
 
             _backgroundGalaxy.Draw(spriteBatch);
 
@@ -142,13 +142,13 @@ namespace Soccer.ScreenManagement
                     c = Color.White*0.3f;
                 }
                 spriteBatch.Draw(backDropTexture, new Vector2(screenCenter.X + i * separatorDistance-scrollOffset, screenCenter.Y), null, null,
-                                 new Vector2((float)(backDropTexture.Width / 2), (float)(backDropTexture.Height / 2)), 0f,
-                                 new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.025f)) * 0.85f, (Color?)c,
+                                 new Vector2(backDropTexture.Width / 2, backDropTexture.Height / 2), 0f,
+                                 new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.025f)) * 0.85f, c,
                                  SpriteEffects.None, 0f
                              );
                 spriteBatch.Draw(planetTextures[i], new Vector2(screenCenter.X + i * separatorDistance - scrollOffset, screenCenter.Y), null, null,
-                new Vector2((float)(planetTextures[i].Width / 2), (float)(planetTextures[i].Height / 2)), 0f,
-                new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.01f)) * 0.583f, (Color?)c,
+                new Vector2(planetTextures[i].Width / 2, planetTextures[i].Height / 2), 0f,
+                new Vector2(1f, 1f) * (1.2f + Randomizer.GetOscillation(2f, 0.01f)) * 0.583f, c,
                 SpriteEffects.None, 0f
             );
             }
@@ -156,7 +156,7 @@ namespace Soccer.ScreenManagement
             if (SelectedLevel>0)
             {
                 spriteBatch.Draw(arrowTexture, new Vector2(screenCenter.X - 400 - Randomizer.GetOscillation2(2f,5), screenCenter.Y), null, null,
-                                    new Vector2((float)(arrowTexture.Width / 2), (float)(arrowTexture.Height / 2)), 0f,
+                                    new Vector2(arrowTexture.Width / 2, arrowTexture.Height / 2), 0f,
                                     new Vector2(1f, 1f), null,
                                     SpriteEffects.None, 0f
                                 );
@@ -166,7 +166,7 @@ namespace Soccer.ScreenManagement
             if (SelectedLevel < maxLevels)
             {
                 spriteBatch.Draw(arrowTexture, new Vector2(screenCenter.X + 400 + Randomizer.GetOscillation2(2f, 5),screenCenter.Y), null, null,
-                                    new Vector2((float)(arrowTexture.Width / 2), (float)(arrowTexture.Height / 2)), 0f,
+                                    new Vector2(arrowTexture.Width / 2, arrowTexture.Height / 2), 0f,
                                     new Vector2(1f, 1f), null,
                                     SpriteEffects.FlipHorizontally, 0f
                                 );

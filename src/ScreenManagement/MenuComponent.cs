@@ -170,7 +170,7 @@ namespace Soccer.ScreenManagement
                 new Rectangle(EDGE * 2, 0, EDGE / 2, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y - EDGE), EDGE, EDGE),
-                new Rectangle((int)(_bg.Width - EDGE), 0, EDGE, EDGE), color);
+                new Rectangle(_bg.Width - EDGE, 0, EDGE, EDGE), color);
 
             // Side and centre pieces are stretched to the measured menu height; the top row sits
             // EDGE above center.Y.
@@ -182,18 +182,18 @@ namespace Soccer.ScreenManagement
                 new Rectangle(EDGE, EDGE, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg, 
                 new Rectangle((int)(center.X + width / 2), (int)center.Y , EDGE, height),
-                new Rectangle((int)(_bg.Width - EDGE), EDGE, EDGE, EDGE), color);
+                new Rectangle(_bg.Width - EDGE, EDGE, EDGE, EDGE), color);
 
 
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - EDGE), (int)(center.Y + height), EDGE, EDGE),
-                new Rectangle(0, (int)(_bg.Height - EDGE), EDGE, EDGE), color);
+                new Rectangle(0, _bg.Height - EDGE, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)(center.Y + height), width, EDGE),
-                new Rectangle(EDGE, (int)(_bg.Height - EDGE), EDGE, EDGE), color);
+                new Rectangle(EDGE, _bg.Height - EDGE, EDGE, EDGE), color);
             _spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y + height), EDGE, EDGE),
-                new Rectangle((int)(_bg.Width - EDGE), (int)(_bg.Height - EDGE), EDGE, EDGE), color);
+                new Rectangle(_bg.Width - EDGE, _bg.Height - EDGE, EDGE, EDGE), color);
 
             // The title is drawn over the top border, half an EDGE in from the left corner.
             _menuTitle.Draw(_spriteBatch, new Vector2((int)(center.X - width / 2 - EDGE / 2), center.Y - EDGE / 2), _menuTitleText);

@@ -210,7 +210,7 @@ namespace Soccer.ScreenManagement
             // The panel is centred horizontally. Its Y is the top edge of the content area,
             // starting at the screen's vertical middle plus _verticalOffset, so the panel grows
             // downward.
-            position = new Vector2((int)Resolution.VirtualWidth / 2, (int)Resolution.VirtualHeight / 2 + _verticalOffset);
+            position = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2 + _verticalOffset);
 
             // Panel color
             Color bgc = Color.White;
@@ -249,7 +249,7 @@ namespace Soccer.ScreenManagement
             // The inner plate is two line heights shorter than the outer content, plus the same
             // 13-pixel padding at each end.
             int innerHeight = (int)innerH + (heightPad * 2);
-            int innerWidth = ((int)w + 20);
+            int innerWidth = (w + 20);
             // Moves position down to draw the inner plate. The subtraction after the inner plate
             // must undo exactly this shift, because later drawing uses the outer origin.
             position.Y += (itemText.GetHeight() * _verticalSpacing) - (borderWidth / 2) / 2;
@@ -325,13 +325,13 @@ namespace Soccer.ScreenManagement
                         // Each optional line advances itemPos.Y first, so the dot later marks the
                         // last line drawn for the entry.
                         itemPos.Y += _verticalSpacing * itemText.GetHeight();
-                        itemLevelText.Draw(_spriteBatch, new Vector2(itemPos.X, itemPos.Y), level);
+                        itemLevelText.Draw(_spriteBatch, itemPos, level);
                     }
                     string cost = p[2];
                     if ( !string.IsNullOrEmpty(cost))
                     {
                         itemPos.Y += _verticalSpacing * itemText.GetHeight();
-                        itemCostText.Draw(_spriteBatch, new Vector2(itemPos.X, itemPos.Y), cost);
+                        itemCostText.Draw(_spriteBatch, itemPos, cost);
                     }
 
                     // is item selected?

@@ -148,7 +148,7 @@ namespace Soccer.ScreenManagement
                 new Rectangle(_borderWidth, 0, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y - _borderWidth), _borderWidth, _borderWidth),
-                new Rectangle((int)(_bg.Width - _borderWidth), 0, _borderWidth, _borderWidth), color);
+                new Rectangle(_bg.Width - _borderWidth, 0, _borderWidth, _borderWidth), color);
 
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - _borderWidth), (int)center.Y, _borderWidth, height),
@@ -158,18 +158,18 @@ namespace Soccer.ScreenManagement
                 new Rectangle(_borderWidth, _borderWidth, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)center.Y, _borderWidth, height),
-                new Rectangle((int)(_bg.Width - _borderWidth), _borderWidth, _borderWidth, _borderWidth), color);
+                new Rectangle(_bg.Width - _borderWidth, _borderWidth, _borderWidth, _borderWidth), color);
 
 
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2 - _borderWidth), (int)(center.Y + height), _borderWidth, _borderWidth),
-                new Rectangle(0, (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
+                new Rectangle(0, _bg.Height - _borderWidth, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X - width / 2), (int)(center.Y + height), width, _borderWidth),
-                new Rectangle(_borderWidth, (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
+                new Rectangle(_borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), color);
             spriteBatch.Draw(_bg,
                 new Rectangle((int)(center.X + width / 2), (int)(center.Y + height), _borderWidth, _borderWidth),
-                new Rectangle((int)(_bg.Width - _borderWidth), (int)(_bg.Height - _borderWidth), _borderWidth, _borderWidth), color);
+                new Rectangle(_bg.Width - _borderWidth, _bg.Height - _borderWidth, _borderWidth, _borderWidth), color);
 
 
             Vector2 pos = new Vector2(center.X, center.Y + _letters2.GetHeight() * scale / 2 + headerGap);

@@ -98,7 +98,7 @@ namespace Soccer.ScreenManagement
         public override void Update(GameTime gameTime) { }
         public override void Draw(GameTime gameTime)
         {
-            Vector2 screenCenter = new Vector2((float)(Resolution.VirtualWidth / 2), (float)(Resolution.VirtualHeight / 2));
+            Vector2 screenCenter = new Vector2(Resolution.VirtualWidth / 2, Resolution.VirtualHeight / 2);
 
             _backgroundGalaxy.Draw(spriteBatch);
 
@@ -110,8 +110,8 @@ namespace Soccer.ScreenManagement
 
             // The coin count is drawn as "x" followed by the number at x = 60. The coin icon is
             // centred half its own width further left, so it sits just before the text.
-            _scoreText.Draw(spriteBatch, new Vector2((float)60, 30), "x" + coins, false, false, null, 1.1f);
-            spriteBatch.Draw(coinTexture, new Vector2((float)(60 - coinTexture.Width / 2), 30), null, null, new Vector2((float)(coinTexture.Width / 2), (float)(coinTexture.Height / 2)), 0f, new Vector2(0.7f, 0.7f), null, SpriteEffects.None, 0f);
+            _scoreText.Draw(spriteBatch, new Vector2(60, 30), "x" + coins, false, false, null, 1.1f);
+            spriteBatch.Draw(coinTexture, new Vector2(60 - coinTexture.Width / 2, 30), null, null, new Vector2(coinTexture.Width / 2, coinTexture.Height / 2), 0f, new Vector2(0.7f, 0.7f), null, SpriteEffects.None, 0f);
 
             base.Draw(gameTime);
         }
