@@ -46,9 +46,9 @@ namespace Soccer
             int d = 6; // spring length
 
             // The rest length is passed negated, so a d of 6 arrives as -6.
-            var spring1 = new Rope2D(handNode, ballNode, k, -d);
+            var spring = new Rope2D(handNode, ballNode, k, -d);
 
-            springs.Add(spring1);
+            springs.Add(spring);
         }
 
         /// <summary>

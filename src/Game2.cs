@@ -191,14 +191,14 @@ namespace Soccer
             // Starting a new game wipes progress but keeps display, volume and binding settings
             // from the old save. The binding lists are carried over as the same list objects, not
             // copies.
-            GameSave temp = _gameSave;
+            GameSave oldSave = _gameSave;
             _gameSave = new GameSave();
-            _gameSave.ResolutionHeight = temp.ResolutionHeight;
-            _gameSave.IsFullScreen = temp.IsFullScreen;
-            _gameSave.MusicVolume = temp.MusicVolume;
-            _gameSave.SfxVolume = temp.SfxVolume;
-            _gameSave.keyBinds = temp.keyBinds;
-            _gameSave.buttonBinds = temp.buttonBinds;
+            _gameSave.ResolutionHeight = oldSave.ResolutionHeight;
+            _gameSave.IsFullScreen = oldSave.IsFullScreen;
+            _gameSave.MusicVolume = oldSave.MusicVolume;
+            _gameSave.SfxVolume = oldSave.SfxVolume;
+            _gameSave.keyBinds = oldSave.keyBinds;
+            _gameSave.buttonBinds = oldSave.buttonBinds;
 
             _gameSaver.SaveGame(_gameSave);
         }

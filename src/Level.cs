@@ -18,7 +18,7 @@ namespace Soccer
     /// </summary>
     public class Level
     {
-        private StartCountDown scd;
+        private StartCountDown _startCountDown;
         private Slowmo _slowmo;
         private static bool _debug;
         private static PrimitiveLine _brush;
@@ -249,7 +249,7 @@ namespace Soccer
                     initialPos.Y *= -1;
             }
 
-            scd = new StartCountDown();
+            _startCountDown = new StartCountDown();
             _debug = false;
             _slowmo = new Slowmo();
             _levelNumber = 0;
@@ -268,7 +268,7 @@ namespace Soccer
         {
             // Teleport and movement are ignored until the start countdown ends; arm swing and
             // slowmo toggling still work during it.
-            if (!scd.FinishedCountDown)
+            if (!_startCountDown.FinishedCountDown)
                 return;
 
             // The list holds the players in connection order, so the event's player is found by its
@@ -292,7 +292,7 @@ namespace Soccer
         {
             float angle = MathHelperExt.CalculateVectorAngle(thumbAxis);
 
-            if (!scd.FinishedCountDown)
+            if (!_startCountDown.FinishedCountDown)
                 return;
 
             float magnitude = MathHelperExt.CalculateVectorMagnitude(thumbAxis);
@@ -328,7 +328,7 @@ namespace Soccer
             _blank.SetData(new[] { Color.White });
 
             _slowmo.LoadContent(game.Content);
-            scd.LoadContent(game.Content);
+            _startCountDown.LoadContent(game.Content);
             _levelBg.LoadContent(game.Content);
             _ball.LoadContent(game.Content);
             _leftGoal.LoadContent(game.Content);
@@ -366,7 +366,7 @@ namespace Soccer
         /// </summary>
         public void Update(GameTime gameTime)
         {
-            scd.Update(gameTime);
+            _startCountDown.Update(gameTime);
             _slowmo.Update(gameTime);
             // Scores are updated before input and physics, so they use the ball position from the
             // previous frame.
@@ -447,70 +447,70 @@ namespace Soccer
             int padding = 15;
             Color shadowColor = Color.White * 0.8f;
             // The right bar, for Score2, is anchored at its right end and grows to the left.
-            Vector2 drawPoint1 = new Vector2(Resolution.VirtualWidth - border - padding, padding);
+            Vector2 drawPoint = new Vector2(Resolution.VirtualWidth - border - padding, padding);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X - (int)FULL_SCORE - border, (int)drawPoint.Y, border, _scoreBarShadowTexture.Height),
                new Rectangle(0, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X - (int)FULL_SCORE, (int)drawPoint.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
                new Rectangle(border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X, (int)drawPoint.Y, border, _scoreBarShadowTexture.Height),
                new Rectangle(_scoreBarShadowTexture.Width - border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
 
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)Score2 - border, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X - (int)Score2 - border, (int)drawPoint.Y, border, _scoreBarTexture.Height),
                 new Rectangle(0, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)Score2, (int)drawPoint1.Y, (int)Score2, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X - (int)Score2, (int)drawPoint.Y, (int)Score2, _scoreBarTexture.Height),
                 new Rectangle(border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X, (int)drawPoint.Y, border, _scoreBarTexture.Height),
                 new Rectangle(_scoreBarTexture.Width - border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
 
             // The left bar, for Score1, is anchored at its left edge and grows to the right; its
             // right cap moves with the score.
-            drawPoint1 = new Vector2(FULL_SCORE + border + padding, padding);
+            drawPoint = new Vector2(FULL_SCORE + border + padding, padding);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X - (int)FULL_SCORE - border, (int)drawPoint.Y, border, _scoreBarShadowTexture.Height),
                new Rectangle(0, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X - (int)FULL_SCORE, (int)drawPoint.Y, (int)FULL_SCORE, _scoreBarShadowTexture.Height),
                new Rectangle(border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
             spriteBatch.Draw(_scoreBarShadowTexture,
-               new Rectangle((int)drawPoint1.X, (int)drawPoint1.Y, border, _scoreBarShadowTexture.Height),
+               new Rectangle((int)drawPoint.X, (int)drawPoint.Y, border, _scoreBarShadowTexture.Height),
                new Rectangle(_scoreBarShadowTexture.Width - border, 0, border, _scoreBarShadowTexture.Height),
                shadowColor);
 
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE - border, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X - (int)FULL_SCORE - border, (int)drawPoint.Y, border, _scoreBarTexture.Height),
                 new Rectangle(0, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE, (int)drawPoint1.Y, (int)Score1, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X - (int)FULL_SCORE, (int)drawPoint.Y, (int)Score1, _scoreBarTexture.Height),
                 new Rectangle(border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
             spriteBatch.Draw(_scoreBarTexture,
-                new Rectangle((int)drawPoint1.X - (int)FULL_SCORE + (int)Score1, (int)drawPoint1.Y, border, _scoreBarTexture.Height),
+                new Rectangle((int)drawPoint.X - (int)FULL_SCORE + (int)Score1, (int)drawPoint.Y, border, _scoreBarTexture.Height),
                 new Rectangle(_scoreBarTexture.Width - border, 0, border, _scoreBarTexture.Height),
                 Color.White * 0.8f);
 
-            scd.Draw(spriteBatch);
+            _startCountDown.Draw(spriteBatch);
 
             DrawDebug();
         }
